@@ -1,0 +1,14 @@
+using Microsoft.Xna.Framework;
+
+
+namespace Old_Space
+{
+    public class MessageAlert
+    {
+        public string MessageText;
+        public Microsoft.Xna.Framework.Graphics.Color MessageColor;
+        public int MessageShowTime;
+        public int SecondsShown;
+        public Vector2 MessageLocation;
+    }
+}
