@@ -40,6 +40,7 @@ namespace Old_Space
 
         public String Sector;
         public int SpiceCount;
+        public bool IsChokePoint;
         internal GameEnums.FactionType factionType;
 
         // temporaryValue

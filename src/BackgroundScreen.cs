@@ -236,7 +236,7 @@ namespace Old_Space
     {
         public string Message;
         public Vector2 StartPosition = new Vector2(GameGlobals.iScreenCenterX, GameGlobals.iScreenHeight-20);// where the text will appear
-        public Color color = new Color(GameGlobals.colorDefaultText.R, GameGlobals.colorDefaultText.G, GameGlobals.colorDefaultText.B, 10);// the color and transparency of the text
+        public Color color = new Color(GameGlobals.colorDefaultText.R, GameGlobals.colorDefaultText.G, GameGlobals.colorDefaultText.B, (byte)10);// the color and transparency of the text
         public Color Defaultcolor = GameGlobals.colorDefaultText; // the default color that the mesage should show up
         public int TimeToShow = 10;// the length of time the message will stay on screen
         public bool scrolling;

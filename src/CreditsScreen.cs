@@ -102,13 +102,13 @@ namespace Old_Space
             // top-left.
             Vector2 titlePosition = new Vector2(viewport.Width / 2, bgRect.Y + 16 + font.LineSpacing / 2);
 
-            Color titleColor = new Color(255, 255, 255, TransitionAlpha);
-            Color subTitleColor = new Color(200, 200, 250, TransitionAlpha);
+            Color titleColor = new Color(255, 255, 255, (int)TransitionAlpha);
+            Color subTitleColor = new Color(200, 200, 250, (int)TransitionAlpha);
 
             // Draw the background rectangle.
             spriteBatch.Begin();
             spriteBatch.Draw(bgTexture, bgRect, titleColor);
-            DrawCenteredText(font, "Credits", titlePosition, new Color(0,255,0, TransitionAlpha), spriteBatch);
+            DrawCenteredText(font, "Credits", titlePosition, new Color(0,255,0, (int)TransitionAlpha), spriteBatch);
             // Each later line moves down by LineSpacing, or by two spacings to leave a blank gap
             // between groups.
             titlePosition.Y += font.LineSpacing * 2;

@@ -169,8 +169,9 @@ namespace Old_Space
             DestroyEnemies,
             UpgradeShip,
             PickupLeader,
-            HeadToMakeoutNebula
-            
+            HeadToMakeoutNebula,
+            DestroyChokePoint
+
         }
 
         public enum MissionStatus

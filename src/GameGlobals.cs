@@ -18,6 +18,8 @@ namespace Old_Space
         public const float PlayfieldSizeY = 100.0f;
         public const int safezoneX = 128;
         public const int safezoneY = 72;
+        public const int iScreenCenterX = 640;
+        public const int iScreenHeight = 720;
         public static Vector3 CameraDefaultPosition = new Vector3(0.0f, -80.0f, 80.0f);
         public static Matrix DefaultRotationMatrix = Matrix.CreateRotationX(MathHelper.PiOver2);
          public static Random randomGen = new Random();
@@ -260,44 +262,44 @@ namespace Old_Space
         public static Microsoft.Xna.Framework.Graphics.Texture2D texBullet;
 
         //Colors
-        public static Microsoft.Xna.Framework.Graphics.Color colorTitleText = new Color(138, 196, 233);
-        public static Microsoft.Xna.Framework.Graphics.Color colorDefaultText = new Color(145, 191, 215);
-        public static Microsoft.Xna.Framework.Graphics.Color colorAButtonText = new Color(71, 174, 000);
-        public static Microsoft.Xna.Framework.Graphics.Color colorXButtonText = new Color(38, 69, 240);
-        public static Microsoft.Xna.Framework.Graphics.Color colorYButtonText = new Color(240, 230, 46);
-        public static Microsoft.Xna.Framework.Graphics.Color colorBButtonText = new Color(174, 000, 003);
-        public static Microsoft.Xna.Framework.Graphics.Color colorSelectedMenuText = new Color(145, 191, 215);
-        public static Microsoft.Xna.Framework.Graphics.Color colorUnselectedTabText = new Color(0, 15, 26);
-        public static Microsoft.Xna.Framework.Graphics.Color colorMenuText = new Color(64, 75, 83);
+        public static Microsoft.Xna.Framework.Color colorTitleText = new Color(138, 196, 233);
+        public static Microsoft.Xna.Framework.Color colorDefaultText = new Color(145, 191, 215);
+        public static Microsoft.Xna.Framework.Color colorAButtonText = new Color(71, 174, 000);
+        public static Microsoft.Xna.Framework.Color colorXButtonText = new Color(38, 69, 240);
+        public static Microsoft.Xna.Framework.Color colorYButtonText = new Color(240, 230, 46);
+        public static Microsoft.Xna.Framework.Color colorBButtonText = new Color(174, 000, 003);
+        public static Microsoft.Xna.Framework.Color colorSelectedMenuText = new Color(145, 191, 215);
+        public static Microsoft.Xna.Framework.Color colorUnselectedTabText = new Color(0, 15, 26);
+        public static Microsoft.Xna.Framework.Color colorMenuText = new Color(64, 75, 83);
 
-        public static Microsoft.Xna.Framework.Graphics.Color colorDaca = new Color(0, 76, 255);
-        public static Microsoft.Xna.Framework.Graphics.Color colorEser = new Color(0, 191, 2);
-        public static Microsoft.Xna.Framework.Graphics.Color colorNeva = new Color(128, 0, 191);
-        public static Microsoft.Xna.Framework.Graphics.Color colorLysa = new Color(191, 123, 000);
-        public static Microsoft.Xna.Framework.Graphics.Color colorLopor = new Color(125, 134, 137);
-        public static Microsoft.Xna.Framework.Graphics.Color colorLohg = new Color(159, 000, 017);
+        public static Microsoft.Xna.Framework.Color colorDaca = new Color(0, 76, 255);
+        public static Microsoft.Xna.Framework.Color colorEser = new Color(0, 191, 2);
+        public static Microsoft.Xna.Framework.Color colorNeva = new Color(128, 0, 191);
+        public static Microsoft.Xna.Framework.Color colorLysa = new Color(191, 123, 000);
+        public static Microsoft.Xna.Framework.Color colorLopor = new Color(125, 134, 137);
+        public static Microsoft.Xna.Framework.Color colorLohg = new Color(159, 000, 017);
 
         public static Microsoft.Xna.Framework.Vector4 colorLightDefault = new Vector4(1.0f, 1.0f, 1.0f, 1.0f);
 
-        public static Microsoft.Xna.Framework.Graphics.Color colorCyprus = new Color(81, 180, 219);
-        public static Microsoft.Xna.Framework.Graphics.Color colorCyprusMin = new Color(40, 90, 109);
-        public static Microsoft.Xna.Framework.Graphics.Color colorFiji = new Color(93, 173, 51);
-        public static Microsoft.Xna.Framework.Graphics.Color colorFijiMin = new Color(47, 87, 26);
-        public static Microsoft.Xna.Framework.Graphics.Color colorMatterhorn = new Color(78, 106, 174);
-        public static Microsoft.Xna.Framework.Graphics.Color colorMatterhornMin = new Color(39, 53, 87);
-        public static Microsoft.Xna.Framework.Graphics.Color colorDenali = new Color(217, 120, 28);
-        public static Microsoft.Xna.Framework.Graphics.Color colorDenaliMin = new Color(109, 60, 14);
-        public static Microsoft.Xna.Framework.Graphics.Color colorNebula = new Color(65, 28, 82,150);
+        public static Microsoft.Xna.Framework.Color colorCyprus = new Color(81, 180, 219);
+        public static Microsoft.Xna.Framework.Color colorCyprusMin = new Color(40, 90, 109);
+        public static Microsoft.Xna.Framework.Color colorFiji = new Color(93, 173, 51);
+        public static Microsoft.Xna.Framework.Color colorFijiMin = new Color(47, 87, 26);
+        public static Microsoft.Xna.Framework.Color colorMatterhorn = new Color(78, 106, 174);
+        public static Microsoft.Xna.Framework.Color colorMatterhornMin = new Color(39, 53, 87);
+        public static Microsoft.Xna.Framework.Color colorDenali = new Color(217, 120, 28);
+        public static Microsoft.Xna.Framework.Color colorDenaliMin = new Color(109, 60, 14);
+        public static Microsoft.Xna.Framework.Color colorNebula = new Color(65, 28, 82,150);
 
-        public static Microsoft.Xna.Framework.Graphics.Color colorSpiceHunter = new Color(235, 184, 001);
+        public static Microsoft.Xna.Framework.Color colorSpiceHunter = new Color(235, 184, 001);
 
-        public static Microsoft.Xna.Framework.Graphics.Color colorTargetLocation = new Color(037,171,043,200);
-        public static Microsoft.Xna.Framework.Graphics.Color colorTargetReticule = new Color(252,020,000,240);
+        public static Microsoft.Xna.Framework.Color colorTargetLocation = new Color(037,171,043,200);
+        public static Microsoft.Xna.Framework.Color colorTargetReticule = new Color(252,020,000,240);
 
-        public static Microsoft.Xna.Framework.Graphics.Color colorHealth = new Color(191,020,000);
+        public static Microsoft.Xna.Framework.Color colorHealth = new Color(191,020,000);
         
 
-        public static Microsoft.Xna.Framework.Graphics.Color colorShields = new Color(000,039,255);
+        public static Microsoft.Xna.Framework.Color colorShields = new Color(000,039,255);
 
 
         //Audio
@@ -414,7 +416,7 @@ namespace Old_Space
         //
         //************************************************************************
         public static void DrawCenteredText(Microsoft.Xna.Framework.Graphics.SpriteBatch spriteBatch, Microsoft.Xna.Framework.Graphics.SpriteFont font,
-                                string text, Vector2 position, Microsoft.Xna.Framework.Graphics.Color color)
+                                string text, Vector2 position, Microsoft.Xna.Framework.Color color)
         {
 
             if (string.IsNullOrEmpty(text))

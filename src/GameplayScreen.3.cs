@@ -3,7 +3,7 @@ using System;
 using System.IO.IsolatedStorage;
 using System.Linq;
 using System.Runtime.Serialization.Json;
-using GameEnums;
+using static Old_Space.GameEnums;
 
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
@@ -136,7 +136,7 @@ namespace Old_Space
                         ScreenManager.AddScreen(scrEndGame);
                     }
                 }
-                else if (GameGlobals.currentGameState == GameState.Play)
+                else if (GameGlobals.currentGameState == GameState.Playing)
                 {                                       
                     ScoreTimeNumberMilliseconds += (int)gameTime.ElapsedGameTime.TotalMilliseconds;
                     tsScoreTime = new TimeSpan(0, 0, 0, 0, ScoreTimeNumberMilliseconds);
@@ -223,7 +223,7 @@ namespace Old_Space
                             if (ii == 0)
                             {
                                 tmpMessageAlert = new MessageAlert();
-                                tmpMessageAlert.MessageColor = new Color(GameGlobals.players[ii].playerFactionColor.R, GameGlobals.players[ii].playerFactionColor.G, GameGlobals.players[ii].playerFactionColor.B, 200);
+                                tmpMessageAlert.MessageColor = new Color(GameGlobals.players[ii].playerFactionColor.R, GameGlobals.players[ii].playerFactionColor.G, GameGlobals.players[ii].playerFactionColor.B, (byte)200);
                                 posTmpV = GameGlobals.players[ii].ship.Position;
 
                                 if (GameGlobals.lstMessageAlerts.Count > 0)
@@ -344,12 +344,12 @@ namespace Old_Space
                                     if (GameGlobals.players[ii].mission.missionGoal == MissionGoal.DestroyAsteroid)
                                     {
                                         GameGlobals.players[ii].ship.AsteroidIndex = GameGlobals.lstAsteroids.FindIndex(u => ((u.factionType != GameGlobals.players[ii].playerFaction)
-                                                                && !u.IsDestroyed && (u.TargetPosition == GameGlobals.players[ii].ship.targetPosition)));
+                                                                && !u.IsDestroyed && (u.Position == GameGlobals.players[ii].ship.targetPosition)));
                                     }
                                     else
                                     {
                                         GameGlobals.players[ii].ship.AsteroidIndex = GameGlobals.lstAsteroids.FindIndex(u => ((u.factionType != GameGlobals.players[ii].playerFaction)
-                                                                && !u.IsDestroyed && (u.TargetPosition == GameGlobals.players[ii].ship.targetPosition) && (u.IsChokePoint)));
+                                                                && !u.IsDestroyed && (u.Position == GameGlobals.players[ii].ship.targetPosition) && (u.IsChokePoint)));
                                     }
 
                                     if (GameGlobals.players[ii].ship.AsteroidIndex != -1)
@@ -362,7 +362,7 @@ namespace Old_Space
                                         lstTempAsteroidTargets = GameGlobals.lstAsteroids.FindAll(u => !u.IsDestroyed);
                                         if (lstTempAsteroidTargets.Count > 0)
                                         {
-                                            lstTempAsteroidTargets.Sort((x, y) => (Vector3.Distance(x.Position, GameGlobals.players[ii].targetPosition)).CompareTo(Vector3.Distance(y.Position, GameGlobals.players[ii].targetPosition)));
+                                            lstTempAsteroidTargets.Sort((x, y) => (Vector3.Distance(x.Position, GameGlobals.players[ii].ship.targetPosition)).CompareTo(Vector3.Distance(y.Position, GameGlobals.players[ii].ship.targetPosition)));
 
                                             if (lstTempAsteroidTargets.Count > 0)
                                             {
@@ -597,11 +597,11 @@ namespace Old_Space
                         // check for collision with spice and remove the collided with spice
                         if (!GameGlobals.players[ii].ship.IsDestroyed)
                         {
-                            lstTempOldSpice = GameGlobals.lstOldSpice.FindAll(u => (u.factionType != GameGlobals.players[ii].playerFaction));
+                            lstTempOldSpice = GameGlobals.lstOldSpice.FindAll(u => (u.Name != GameGlobals.players[ii].playerFaction));
 
                             for (j = 0; j < lstTempOldSpice.Count; j++)
                             {
-                                tmpOldSpiceIndex = GameGlobals.lstOldSpice.FindIndex(u => (u.factionType != GameGlobals.players[ii].playerFaction && (u.TargetPosition == lstTempOldSpice[j].TargetPosition)));
+                                tmpOldSpiceIndex = GameGlobals.lstOldSpice.FindIndex(u => (u.Name != GameGlobals.players[ii].playerFaction && (u.pos3D == lstTempOldSpice[j].pos3D)));
 
                                 if (tmpOldSpiceIndex != -1 && !GameGlobals.players[ii].ship.IsDestroyed)
                                 {
@@ -614,7 +614,7 @@ namespace Old_Space
                                         MusicManager.Play(GameGlobals.soundUIWhistleNavigate);
 
                                         tmpMessageAlert = new MessageAlert();
-                                        tmpMessageAlert.MessageColor = new Color(GameGlobals.players[ii].playerFactionColor.R, GameGlobals.players[ii].playerFactionColor.G, GameGlobals.players[ii].playerFactionColor.B, 200);
+                                        tmpMessageAlert.MessageColor = new Color(GameGlobals.players[ii].playerFactionColor.R, GameGlobals.players[ii].playerFactionColor.G, GameGlobals.players[ii].playerFactionColor.B, (byte)200);
                                         posTmpV = GameGlobals.players[ii].ship.Position;
                                         tmpMessageAlert.MessageLocation = GameGlobals.Get2DPositionFrom3DPosition(ref posTmpV, ref GameGlobals.SASData.View, ref GameGlobals.SASData.Projection);
                                         tmpMessageAlert.MessageShowTime = 100;
@@ -654,7 +654,7 @@ namespace Old_Space
                                 GameGlobals.players[ii].XP += GameGlobals.ElusiveSpiceCaptureXP;
 
                                 tmpMessageAlert = new MessageAlert();
-                                tmpMessageAlert.MessageColor = new Color(GameGlobals.players[ii].playerFactionColor.R, GameGlobals.players[ii].playerFactionColor.G, GameGlobals.players[ii].playerFactionColor.B, 200);
+                                tmpMessageAlert.MessageColor = new Color(GameGlobals.players[ii].playerFactionColor.R, GameGlobals.players[ii].playerFactionColor.G, GameGlobals.players[ii].playerFactionColor.B, (byte)200);
                                 posTmpV = GameGlobals.players[ii].ship.Position;
                                 tmpMessageAlert.MessageLocation = GameGlobals.Get2DPositionFrom3DPosition(ref posTmpV, ref GameGlobals.SASData.View, ref GameGlobals.SASData.Projection);
                                 tmpMessageAlert.MessageShowTime = 100;
@@ -683,8 +683,8 @@ namespace Old_Space
                         {
                             // the computer looks for the closest spice in their color to grab
                             tmpIndex = GameGlobals.lstAsteroids.FindIndex(u => (u.factionType != GameGlobals.players[ii].playerFaction
-                                                                                && (Math.Sqrt((u.TargetPosition.X - GameGlobals.players[ii].ship.Position.X) * (u.TargetPosition.X - GameGlobals.players[ii].ship.Position.X)
-                                                                                         + (u.TargetPosition.Y - GameGlobals.players[ii].ship.Position.Y) * (u.TargetPosition.Y - GameGlobals.players[ii].ship.Position.Y)) < 400)));
+                                                                                && (Math.Sqrt((u.Position.X - GameGlobals.players[ii].ship.Position.X) * (u.Position.X - GameGlobals.players[ii].ship.Position.X)
+                                                                                         + (u.Position.Y - GameGlobals.players[ii].ship.Position.Y) * (u.Position.Y - GameGlobals.players[ii].ship.Position.Y)) < 400)));
 
                             if (tmpIndex != -1)
                             {
@@ -843,11 +843,11 @@ namespace Old_Space
                                     else
                                     {
                                         // find any spice the hunter is touching
-                                        lstTempOldSpice = GameGlobals.lstOldSpice.FindAll(u => (u.Position == GameGlobals.spicehunters[i].ship.Position));
+                                        lstTempOldSpice = GameGlobals.lstOldSpice.FindAll(u => (u.pos3D == GameGlobals.spicehunters[i].ship.Position));
 
                                         for (j = 0; j < lstTempOldSpice.Count; j++)
                                         {
-                                            tmpOldSpiceIndex = GameGlobals.lstOldSpice.FindIndex(u => ((u.Position == lstTempOldSpice[j].Position)));
+                                            tmpOldSpiceIndex = GameGlobals.lstOldSpice.FindIndex(u => ((u.pos3D == lstTempOldSpice[j].pos3D)));
 
                                             if (tmpOldSpiceIndex != -1)
                                             {
@@ -862,11 +862,11 @@ namespace Old_Space
                                         }
 
                                         // find grab any spice within a certain distance of the hunter plus move it the same amount toward the hunter has moved
-                                        lstTempOldSpice = GameGlobals.lstOldSpice.FindAll(u => (Vector3.Distance(u.pos3D, GameGlobals.spicehunters[i].ship.Position) < (GameGlobals.SpiceHunterSpeed*10)));
+                                        lstTempOldSpice = GameGlobals.lstOldSpice.FindAll(u => (Vector3.Distance(u.pos3D, GameGlobals.spicehunters[i].ship.Position) < (GameGlobals.speedSpiceHunters*10)));
 
                                         for (j = 0; j < lstTempOldSpice.Count; j++)
                                         {
-                                            tmpOldSpiceIndex = GameGlobals.lstOldSpice.FindIndex(u => ((u.Position == lstTempOldSpice[j].Position)));
+                                            tmpOldSpiceIndex = GameGlobals.lstOldSpice.FindIndex(u => ((u.pos3D == lstTempOldSpice[j].pos3D)));
 
                                             if (tmpOldSpiceIndex != -1)
                                             {
@@ -900,7 +900,7 @@ namespace Old_Space
 
                                             if (GameGlobals.lstTempPlayerTargets.Count > 0)
                                             {
-                                                GameGlobals.lstTempPlayerTargets.Sort((x, y) => (Vector3.Distance(x.targetPosition, GameGlobals.spicehunters[i].targetPosition)).CompareTo(Vector3.Distance(y.targetPosition, GameGlobals.spicehunters[i].targetPosition)));
+                                                GameGlobals.lstTempPlayerTargets.Sort((x, y) => (Vector3.Distance(x.ship.targetPosition, GameGlobals.spicehunters[i].ship.targetPosition)).CompareTo(Vector3.Distance(y.ship.targetPosition, GameGlobals.spicehunters[i].ship.targetPosition)));
 
                                                 tmpIndex = GameGlobals.players.FindIndex(u => (u.Name == GameGlobals.lstTempPlayerTargets[0].Name));
 

@@ -20,11 +20,10 @@ namespace Old_Space
 		/// </summary>
 		public override void Draw(GameTime gameTime)
 		{
-			this.ScreenManager.GraphicsDevice.Clear(Microsoft.Xna.Framework.Graphics.Color.Black);
-			this.ScreenManager.GraphicsDevice.RenderState.AlphaBlendEnable = false;
-			this.ScreenManager.GraphicsDevice.RenderState.DepthBufferEnable = true;
-			this.ScreenManager.GraphicsDevice.RenderState.DepthBufferWriteEnable = true;
-			this.ScreenManager.GraphicsDevice.RenderState.CullMode = CullMode.CullCounterClockwiseFace;
+			this.ScreenManager.GraphicsDevice.Clear(Microsoft.Xna.Framework.Color.Black);
+			this.ScreenManager.GraphicsDevice.BlendState = BlendState.Opaque;
+			this.ScreenManager.GraphicsDevice.DepthStencilState = DepthStencilState.Default;
+			this.ScreenManager.GraphicsDevice.RasterizerState = RasterizerState.CullCounterClockwise;
 
 			TotalElapsedFrames++;
 
@@ -40,9 +39,9 @@ namespace Old_Space
 			spriteBatch.End();
 			#endregion
 
-			this.ScreenManager.GraphicsDevice.RenderState.AlphaBlendEnable = false;
-			this.ScreenManager.GraphicsDevice.RenderState.DepthBufferEnable = true;
-			this.ScreenManager.GraphicsDevice.RenderState.CullMode = CullMode.CullCounterClockwiseFace;
+			this.ScreenManager.GraphicsDevice.BlendState = BlendState.Opaque;
+			this.ScreenManager.GraphicsDevice.DepthStencilState = DepthStencilState.Default;
+			this.ScreenManager.GraphicsDevice.RasterizerState = RasterizerState.CullCounterClockwise;
 			
 			#region Draw factions
 			for (int i = 0; i < GameGlobals.lstFactions.Count; i++)
@@ -66,7 +65,7 @@ namespace Old_Space
 
 							//draw y button press
 							spriteBatch.Begin();
-							spriteBatch.Draw(GameGlobals.texButtonY, rectYButton, Microsoft.Xna.Framework.Graphics.Color.White);
+							spriteBatch.Draw(GameGlobals.texButtonY, rectYButton, Microsoft.Xna.Framework.Color.White);
 							GameGlobals.DrawCenteredText(spriteBatch, GameGlobals.gameFont, strYButtonText, posYButtonText, GameGlobals.players[0].playerFactionColor);
 							spriteBatch.End();
 						}
@@ -78,17 +77,17 @@ namespace Old_Space
 			if (GameGlobals.currentGameState == GameEnums.GameState.EndGameAnimation)
 			{
 				#region Draw end game animation
-				this.ScreenManager.GraphicsDevice.RenderState.AlphaBlendEnable = false; //force back to false to skip player trails
-				this.ScreenManager.GraphicsDevice.RenderState.DepthBufferEnable = true;
-				this.ScreenManager.GraphicsDevice.RenderState.CullMode = CullMode.CullCounterClockwiseFace;
+				this.ScreenManager.GraphicsDevice.BlendState = BlendState.Opaque; //force back to false to skip player trails
+				this.ScreenManager.GraphicsDevice.DepthStencilState = DepthStencilState.Default;
+				this.ScreenManager.GraphicsDevice.RasterizerState = RasterizerState.CullCounterClockwise;
 
 				endGameSpice.Draw(gameTime);
 
 				for (int i = 0; i < GameGlobals.spicehunters.Count; i++)
 				{
-					this.ScreenManager.GraphicsDevice.RenderState.AlphaBlendEnable = false; //force back to false to skip player trails
-					this.ScreenManager.GraphicsDevice.RenderState.DepthBufferEnable = true;
-					this.ScreenManager.GraphicsDevice.RenderState.CullMode = CullMode.CullCounterClockwiseFace;
+					this.ScreenManager.GraphicsDevice.BlendState = BlendState.Opaque; //force back to false to skip player trails
+					this.ScreenManager.GraphicsDevice.DepthStencilState = DepthStencilState.Default;
+					this.ScreenManager.GraphicsDevice.RasterizerState = RasterizerState.CullCounterClockwise;
 					GameGlobals.spicehunters[i].ship.Draw(gameTime);
 				}
 
@@ -108,9 +107,9 @@ namespace Old_Space
 				{
 					if (((GameGlobals.lstAsteroids[i].Position - GameGlobals.players[0].ship.Position).Length()) < 250)
 					{
-						this.ScreenManager.GraphicsDevice.RenderState.AlphaBlendEnable = false; //force back to false to skip player trails
-						this.ScreenManager.GraphicsDevice.RenderState.DepthBufferEnable = true;
-						this.ScreenManager.GraphicsDevice.RenderState.CullMode = CullMode.CullCounterClockwiseFace;
+						this.ScreenManager.GraphicsDevice.BlendState = BlendState.Opaque; //force back to false to skip player trails
+						this.ScreenManager.GraphicsDevice.DepthStencilState = DepthStencilState.Default;
+						this.ScreenManager.GraphicsDevice.RasterizerState = RasterizerState.CullCounterClockwise;
 
 						GameGlobals.lstAsteroids[i].Draw(gameTime);
 					}
@@ -120,9 +119,9 @@ namespace Old_Space
 				#region Draw players
 				for (int i = 0; i < GameGlobals.players.Count; i++)
 				{
-					this.ScreenManager.GraphicsDevice.RenderState.AlphaBlendEnable = false; //force back to false to skip player trails
-					this.ScreenManager.GraphicsDevice.RenderState.DepthBufferEnable = true;
-					this.ScreenManager.GraphicsDevice.RenderState.CullMode = CullMode.CullCounterClockwiseFace;
+					this.ScreenManager.GraphicsDevice.BlendState = BlendState.Opaque; //force back to false to skip player trails
+					this.ScreenManager.GraphicsDevice.DepthStencilState = DepthStencilState.Default;
+					this.ScreenManager.GraphicsDevice.RasterizerState = RasterizerState.CullCounterClockwise;
 					
 					if (GameGlobals.players[i].ship.IsDestroyed == false)
 					{
@@ -135,9 +134,9 @@ namespace Old_Space
 				{
 					for (int i = 0; i < GameGlobals.spicehunters.Count; i++)
 					{
-						this.ScreenManager.GraphicsDevice.RenderState.AlphaBlendEnable = false; //force back to false to skip player trails
-						this.ScreenManager.GraphicsDevice.RenderState.DepthBufferEnable = true;
-						this.ScreenManager.GraphicsDevice.RenderState.CullMode = CullMode.CullCounterClockwiseFace;
+						this.ScreenManager.GraphicsDevice.BlendState = BlendState.Opaque; //force back to false to skip player trails
+						this.ScreenManager.GraphicsDevice.DepthStencilState = DepthStencilState.Default;
+						this.ScreenManager.GraphicsDevice.RasterizerState = RasterizerState.CullCounterClockwise;
 
 						if (GameGlobals.spicehunters[i].ship.IsDestroyed == false)
 						{
@@ -158,9 +157,9 @@ namespace Old_Space
 				#endregion
 
 				#region draw shots
-				this.ScreenManager.GraphicsDevice.RenderState.AlphaBlendEnable = false;
-				this.ScreenManager.GraphicsDevice.RenderState.DepthBufferEnable = true;
-				this.ScreenManager.GraphicsDevice.RenderState.CullMode = CullMode.CullCounterClockwiseFace;
+				this.ScreenManager.GraphicsDevice.BlendState = BlendState.Opaque;
+				this.ScreenManager.GraphicsDevice.DepthStencilState = DepthStencilState.Default;
+				this.ScreenManager.GraphicsDevice.RasterizerState = RasterizerState.CullCounterClockwise;
 
 				GameGlobals.Shots.Draw(gameTime);
 				#endregion
@@ -193,7 +192,7 @@ namespace Old_Space
 					}
 
 					strFps = fps + " fps.";
-					spriteBatch.DrawString(Font, strFps, new Vector2(148, 30), new Microsoft.Xna.Framework.Graphics.Color((byte)255,(byte)255,(byte)255));
+					spriteBatch.DrawString(Font, strFps, new Vector2(148, 30), new Microsoft.Xna.Framework.Color((byte)255,(byte)255,(byte)255));
 					strFps = "";
 
 					spriteBatch.End();
@@ -269,7 +268,7 @@ namespace Old_Space
 					{
 						rectPoint.X = rectPointPlayer.X + (((int)lstTempAsteroidTargets[i].Position.X - (int)GameGlobals.players[0].ship.Position.X) / 2);
 						rectPoint.Y = rectPointPlayer.Y + (((int)(-lstTempAsteroidTargets[i].Position.Y) - (int)(-GameGlobals.players[0].ship.Position.Y)) / 2);
-						spriteBatch.Draw(texPoint, rectPoint, Microsoft.Xna.Framework.Graphics.Color.Tan);
+						spriteBatch.Draw(texPoint, rectPoint, Microsoft.Xna.Framework.Color.Tan);
 					}
 					#endregion
 
@@ -283,11 +282,11 @@ namespace Old_Space
 
 						if (lstTempPlayerTargets[i].playerFaction == GameGlobals.players[0].playerFaction)
 						{
-							spriteBatch.Draw(texPoint, rectPoint, Microsoft.Xna.Framework.Graphics.Color.Green);
+							spriteBatch.Draw(texPoint, rectPoint, Microsoft.Xna.Framework.Color.Green);
 						}
 						else
 						{
-							spriteBatch.Draw(texPoint, rectPoint, Microsoft.Xna.Framework.Graphics.Color.Red);
+							spriteBatch.Draw(texPoint, rectPoint, Microsoft.Xna.Framework.Color.Red);
 						}
 					}
 					#endregion
@@ -333,7 +332,7 @@ namespace Old_Space
 					#region Draw A button text and reload percentage
 					if (!GameGlobals.NoProtection)
 					{
-						spriteBatch.Draw(GameGlobals.texButtonA, rectAButton, Microsoft.Xna.Framework.Graphics.Color.White);
+						spriteBatch.Draw(GameGlobals.texButtonA, rectAButton, Microsoft.Xna.Framework.Color.White);
 
 						if (GameGlobals.players[0].ship.Fired == true)
 						{

@@ -2,9 +2,6 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using XTension.GameMath;
-using Physics2DDotNet;
-using HydraLibrary;
 using System.Xml.Serialization;
 using System.Xml.XPath;
 using Microsoft.Xna.Framework.Media;
@@ -23,7 +20,7 @@ namespace Old_Space
                 if (GameGlobals.players[i].mission != null && GameGlobals.players[i].mission.missionStatus == GameEnums.MissionStatus.InProgress)
                 {
                     // check for collect mission
-                    if (GameGlobals.players[i].mission.missionGoal == GameEnums.MissionGoal.Collect)
+                    if (GameGlobals.players[i].mission.missionGoal == GameEnums.MissionGoal.GatherSpice)
                     {
                         if (GameGlobals.players[i].mission.SpiceCollected >= GameGlobals.players[i].mission.SpiceQuantity)
                         {
@@ -33,7 +30,7 @@ namespace Old_Space
                     // check for destroy asteroid mission
                     else if (GameGlobals.players[i].mission.missionGoal == GameEnums.MissionGoal.DestroyAsteroid)
                     {
-                        if (GameGlobals.lstAsteroids.FindIndex(delegate(Asteroid u) { return (u.AsteroidNum == GameGlobals.players[i].mission.AsteroidIndex); }) == -1)
+                        if (GameGlobals.lstAsteroids.FindIndex(delegate(Asteroid u) { return (u.Name == GameGlobals.players[i].mission.TargetName); }) == -1)
                         {
                             GameGlobals.players[i].mission.missionStatus = GameEnums.MissionStatus.Failed;
                             if (i == 0)
@@ -66,7 +63,7 @@ namespace Old_Space
                     }
                     else if (GameGlobals.players[i].mission.missionGoal == GameEnums.MissionGoal.DestroyEnemy)// destroy a target
                     {
-                        tmpIndex = GameGlobals.spicehunters.FindIndex(delegate(Player u) { return u.ship.Engine.CollisionCategories == CollisionCategory2D.Cat8 && u.Name == GameGlobals.players[i].mission.TargetName; });
+                        tmpIndex = GameGlobals.spicehunters.FindIndex(delegate(Player u) { return u.Name == GameGlobals.players[i].mission.TargetName; });
                         if (tmpIndex == -1)
                         {
                             tmpIndex = GameGlobals.players.FindIndex(delegate(Player u) { return u.Name == GameGlobals.players[i].mission.TargetName; });
@@ -380,6 +377,7 @@ namespace Old_Space
             tmpIndex = GameGlobals.randomGen.Next(lstTempPlayerTargets.Count);
             tmpIndex = GameGlobals.players.FindIndex(delegate(Player u) { return u.Name == lstTempPlayerTargets[tmpIndex].Name; });
             string tmpName = GameGlobals.players[tmpIndex].Name;
+            GameGlobals.players[playerindex].mission.MissionEnemyFaction = GameGlobals.players[tmpIndex].playerFaction;
 
             GameGlobals.players[playerindex].mission.TargetName = tmpName;
             GameGlobals.players[playerindex].mission.missionStatus = GameEnums.MissionStatus.InProgress;
@@ -399,6 +397,7 @@ namespace Old_Space
             GameGlobals.players[playerindex].mission.SpiceQuantity = 1;
 
             string tmpName = GameGlobals.players[targetplayerindex].Name;
+            GameGlobals.players[playerindex].mission.MissionEnemyFaction = GameGlobals.players[targetplayerindex].playerFaction;
             GameGlobals.players[playerindex].mission.MissionSummary = "You have been targeted by " + tmpName + "! Make him pay!";
             GameGlobals.players[playerindex].mission.MissionText = "";
             GameGlobals.players[playerindex].mission.TargetName = tmpName;
@@ -418,10 +417,9 @@ namespace Old_Space
             GameGlobals.players[playerindex].mission.SpiceGoal = false;
             GameGlobals.players[playerindex].mission.SpiceQuantity = 1;
             string tmpName;
-            if (targetishunter)
-                tmpName = GameGlobals.spicehunters[targetplayerindex].Name;
-            else
-                tmpName = GameGlobals.players[targetplayerindex].Name;
+            Player target = targetishunter ? GameGlobals.spicehunters[targetplayerindex] : GameGlobals.players[targetplayerindex];
+            tmpName = target.Name;
+            GameGlobals.players[playerindex].mission.MissionEnemyFaction = target.playerFaction;
             GameGlobals.players[playerindex].mission.MissionSummary = "You have been targeted by " + tmpName + "! Make him pay!";
             GameGlobals.players[playerindex].mission.MissionText = "";
             GameGlobals.players[playerindex].mission.TargetName = tmpName;

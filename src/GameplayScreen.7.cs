@@ -54,7 +54,7 @@ namespace Old_Space
 
             String tmpName = "";
             if (GameGlobals.players[playerindex].mission.missionGoal == GameEnums.MissionGoal.DestroyAsteroid ||
-                GameGlobals.players[playerindex].mission.missionGoal == GameEnums.MissionGoal.FindSpice)
+                GameGlobals.players[playerindex].mission.missionGoal == GameEnums.MissionGoal.GatherSpice)
             {
                 if (playerindex == 0)
                 {
@@ -90,7 +90,7 @@ namespace Old_Space
                 tmpRock.SpiceCount = 2 * randomAsteroid + 2;
                 tmpRock.color = GameGlobals.players[playerindex].mission.LeaderColor.ToVector3();
                 GameGlobals.lstAsteroids.Add(tmpRock);
-                if (GameGlobals.players[playerindex].mission.missionGoal == GameEnums.MissionGoal.FindSpice)
+                if (GameGlobals.players[playerindex].mission.missionGoal == GameEnums.MissionGoal.GatherSpice)
                 {
                     lstTempAsteroidTargets = GameGlobals.lstAsteroids.FindAll(u => u.IsDestroyed == false);
                     // Sort them based on position.
@@ -120,6 +120,7 @@ namespace Old_Space
                     tmpIndex = GameGlobals.randomGen.Next(lstTempPlayerTargets.Count);
                     tmpIndex = GameGlobals.players.FindIndex(u => u.Name == lstTempPlayerTargets[tmpIndex].Name);
                     string tmpEnemyName = GameGlobals.players[tmpIndex].Name;
+                    GameGlobals.players[playerindex].mission.MissionEnemyFaction = GameGlobals.players[tmpIndex].playerFaction;
                     GameGlobals.players[playerindex].mission.LeaderColor = GameGlobals.players[playerindex].playerFactionColor;
                     GameGlobals.players[playerindex].mission.MissionSummary = GameGlobals.players[playerindex].mission.MissionSummary.Replace("[player]", tmpEnemyName);
                     GameGlobals.players[playerindex].mission.MissionText = GameGlobals.players[playerindex].mission.MissionText.Replace("[player]", tmpEnemyName);

@@ -65,6 +65,7 @@ namespace Old_Space
         Matrix projectionMatrix;
         Matrix viewMatrix;
         Matrix m;
+        Matrix rotationTmpMatrix;
         Vector3 posTmpV = Vector3.Zero;
         Vector2 posTargetReticule = Vector2.Zero;
         Vector2 posTmp = Vector2.Zero;

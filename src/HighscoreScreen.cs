@@ -359,8 +359,8 @@ namespace Old_Space
 
             // Transition alpha goes into these colors so the popup fades in and out over its
             // 0.2-second transitions.
-            Color colorTitle = new Color(255, 255,255, TransitionAlpha);
-            Color colorSection = new Color(0, 255, 0, TransitionAlpha);
+            Color colorTitle = new Color(255, 255,255, (int)TransitionAlpha);
+            Color colorSection = new Color(0, 255, 0, (int)TransitionAlpha);
             // The frame takes player 0's faction color, with the transition alpha in place of its
             // own.
             Color FrameColor = new Color(GameGlobals.players[0].playerFactionColor.R, GameGlobals.players[0].playerFactionColor.G, GameGlobals.players[0].playerFactionColor.B, TransitionAlpha);

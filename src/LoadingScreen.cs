@@ -314,11 +314,9 @@ namespace Old_Space
             TimeSpan deltaSpan = TimeSpan.FromTicks(delta * TimeSpan.TicksPerSecond /
                                                     Stopwatch.Frequency);
 
-            // Both totals are loadStartTime plus this one interval, not a running sum; both
-            // elapsed values are the interval itself.
-            return new GameTime(loadStartTime.TotalRealTime + deltaSpan,
-                                deltaSpan,
-                                loadStartTime.TotalGameTime + deltaSpan,
+            // The total is loadStartTime plus this one interval, not a running sum; the
+            // elapsed value is the interval itself.
+            return new GameTime(loadStartTime.TotalGameTime + deltaSpan,
                                 deltaSpan);
         }
 

@@ -12,13 +12,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Graphics;
-using FarseerPhysics.DebugViews;
-using FarseerPhysics.Dynamics;
-using FarseerPhysics.Factories;
-using FarseerPhysics.Common;
-using FarseerPhysics.Controllers;
-using FarseerPhysics.SamplesFramework;
-using FarseerPhysics.Dynamics.Contacts;
 
 
 namespace Old_Space

@@ -49,6 +49,7 @@ namespace Old_Space
             highscoresMenuEntry.Selected += highscoresMenuEntry_Selected;
             loadGameMenuEntry.Selected += loadGameMenuEntry_Selected;
             unlockGameMenuEntry.Selected += unlockGameMenuEntry_Selected;
+            creditsMenuEntry.Selected += creditsMenuEntry_Selected;
 
 
             // Add entries to the menu.
@@ -59,6 +60,7 @@ namespace Old_Space
             {
                 menuEntries.Add(unlockGameMenuEntry);
             }
+            this.MenuEntries.Add(creditsMenuEntry);
             this.MenuEntries.Add(exitMenuEntry);
 
 
@@ -71,6 +73,11 @@ namespace Old_Space
             { GameGlobals.cueMusicMenu = MusicManager.PlayMusic(GameGlobals.musicMenu); }
             MusicManager.Update();
 
+        }
+
+        private void creditsMenuEntry_Selected(object sender, EventArgs e)
+        {
+            ScreenManager.AddScreen(new CreditsScreen());
         }
 
         private void highscoresMenuEntry_Selected(object sender, EventArgs e)

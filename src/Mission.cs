@@ -7,7 +7,7 @@ namespace Old_Space
         public string MissionText;
         public string MissionSummary;
         public int Rank;
-        public Microsoft.Xna.Framework.Graphics.Color LeaderColor;
+        public Microsoft.Xna.Framework.Color LeaderColor;
         public string TargetName;
         public bool Enemy;
         public bool SpiceGoal;
@@ -19,6 +19,7 @@ namespace Old_Space
         internal GameEnums.MissionGoal missionGoal;
         internal int EnemyGoal;
         internal int EnemiesDestroyed;
+        internal GameEnums.FactionType MissionEnemyFaction;
         
     }
 }

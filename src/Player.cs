@@ -2,7 +2,6 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using Microsoft.Xna.Framework.Net;
 using Microsoft.Xna.Framework.Storage;
 
 namespace Old_Space
@@ -22,7 +21,7 @@ namespace Old_Space
         float tmpFloat = 0.0f;
         int xp = 0;
 
-        internal GameEnums.AIState aistate = GameEnums.AIState.Lazy;
+        internal GameEnums.AIState aistate = GameEnums.AIState.Idle;
         internal bool IncreaseStat = false;
         internal int Smarts = 0;
         internal int Maneuverability = 0;
