@@ -115,6 +115,22 @@ namespace OldSpace.Tests
             });
         }
 
+        /// <summary>
+        /// Starts a new game from the difficulty menu (its first entry, Easy, unless another is
+        /// given) and runs frames until the gameplay screen is up.
+        /// </summary>
+        internal GameplayScreen StartGame(int difficultyEntry = 0)
+        {
+            DifficultyScreen difficulty = new DifficultyScreen();
+            Show(new BackgroundScreen(), new MainMenuScreen(), difficulty);
+            for (int i = 0; i < difficultyEntry; i++)
+                Press(difficulty, Keys.Down);
+            Press(difficulty, Keys.Enter);
+            FramesUntil(() => Manager.GetScreens().OfType<GameplayScreen>().Any());
+            Frames(2);
+            return Manager.GetScreens().OfType<GameplayScreen>().Single();
+        }
+
         public void Dispose()
         {
             Run(() => game.Dispose());
