@@ -19,7 +19,7 @@ namespace Old_Space
         internal GameEnums.MissionGoal missionGoal;
         internal int EnemyGoal;
         internal int EnemiesDestroyed;
-        internal GameEnums.FactionType MissionEnemyFaction;
+        internal GameEnums.FactionType MissionEnemyFaction = GameEnums.FactionType.SpiceHunter;
         
     }
 }
