@@ -597,7 +597,7 @@ namespace Old_Space
                         // check for collision with spice and remove the collided with spice
                         if (!GameGlobals.players[ii].ship.IsDestroyed)
                         {
-                            lstTempOldSpice = GameGlobals.lstOldSpice.FindAll(u => (u.Name != GameGlobals.players[ii].playerFaction));
+                            lstTempOldSpice = GameGlobals.lstOldSpice.FindAll(u => (u.Name != GameGlobals.players[ii].playerFaction && Vector3.Distance(u.pos3D, GameGlobals.players[ii].ship.Position) < 20));
 
                             for (j = 0; j < lstTempOldSpice.Count; j++)
                             {
