@@ -637,9 +637,9 @@ namespace Old_Space
                             // keep spice lsit small
                             if (lstTempOldSpice.Count > 0)
                             {
-                                if (lstTempOldSpice.Count > 40)
+                                if (GameGlobals.lstOldSpice.Count > 40)
                                 {
-                                    lstTempOldSpice.RemoveAt(0);
+                                    GameGlobals.lstOldSpice.RemoveAt(0);
                                 }
                             }
 
@@ -780,6 +780,7 @@ namespace Old_Space
                             }
 
                             GameGlobals.lstAsteroids.RemoveAt(i);
+                            i--;
                         }
                     }
 
@@ -931,7 +932,7 @@ namespace Old_Space
                             }
                         }
                     }
-                    else if (tsScoreTime.Minutes >= GameGlobals.SpiceHunterInterval * GameGlobals.SpiceHuntersCount + GameGlobals.SpiceHunterInterval)
+                    else if (tsScoreTime.TotalMinutes >= GameGlobals.SpiceHunterInterval * GameGlobals.SpiceHuntersCount + GameGlobals.SpiceHunterInterval)
                     {
                         GameGlobals.SpiceHuntersHunting = true;
 

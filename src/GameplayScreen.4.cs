@@ -208,7 +208,7 @@ namespace Old_Space
                         asteroidIndex = GameGlobals.lstAsteroids.FindIndex(u => u.Position == lstTempAsteroidTargets[0].Position);
                     }
 
-                if (GameGlobals.lstAsteroids.Count > 0)
+                if (lstTempAsteroidTargets.Count > 0)
                 {
                     GameGlobals.players[0].ship.targetPosition = GameGlobals.lstAsteroids[asteroidIndex].Position;
                     GameGlobals.players[0].ship.AsteroidIndex = asteroidIndex;

@@ -324,7 +324,7 @@ namespace Old_Space
             {
                 if (GameGlobals.storageDevice != null && GameGlobals.storageDevice.IsConnected == true)
                 {
-                    StorageContainer container = GameGlobals.storageDevice.OpenContainer(GameGlobals.GameName);
+                    using StorageContainer container = GameGlobals.storageDevice.OpenContainer(GameGlobals.GameName);
                     string fileName = Path.Combine(container.Path, GameGlobals.GameHighscoreName);
                     if (File.Exists(fileName))
                     {
@@ -360,7 +360,6 @@ namespace Old_Space
                             fileStream.Close();
                         }
                     }
-                    container.Dispose();
                 }
             }
             catch (Exception)
@@ -440,7 +439,7 @@ namespace Old_Space
                     }
                     else
                     {
-                        LoadingScreen.Load(ScreenManager, false, new GameScreen[] { new BackgroundScreen(), new MainMenuScreen() });
+                        GameGlobals.currentGameState = GameEnums.GameState.EndGameAnimation;
                     }
                     break;
 
@@ -474,7 +473,7 @@ namespace Old_Space
                     }
                     else
                     {
-                        LoadingScreen.Load(ScreenManager, false, new GameScreen[] { new BackgroundScreen(), new MainMenuScreen() });
+                        GameGlobals.currentGameState = GameEnums.GameState.EndGameAnimation;
                     }
                     break;
             }
@@ -485,7 +484,7 @@ namespace Old_Space
             {
                 if (GameGlobals.storageDevice != null && GameGlobals.storageDevice.IsConnected == true)
                 {
-                    StorageContainer container = GameGlobals.storageDevice.OpenContainer(GameGlobals.GameName);
+                    using StorageContainer container = GameGlobals.storageDevice.OpenContainer(GameGlobals.GameName);
                     string fileName = Path.Combine(container.Path, GameGlobals.GameHighscoreName);
 
 
@@ -499,7 +498,6 @@ namespace Old_Space
                         xmlSerializer.Serialize(fileStream, tmpHighscores);
                         fileStream.Close();
                     }
-                    container.Dispose();
                 }
             }
             catch (Exception)

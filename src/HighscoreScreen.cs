@@ -209,7 +209,7 @@ namespace Old_Space
                     if (GameGlobals.storageDevice.IsConnected)
                     {
                         /* Open the container pointing to our save game */
-                        StorageContainer container = GameGlobals.storageDevice.OpenContainer(GameGlobals.GameName);
+                        using StorageContainer container = GameGlobals.storageDevice.OpenContainer(GameGlobals.GameName);
 
                         //This will be the filename of the highscore file
                         string filename = Path.Combine(container.Path, GameGlobals.GameHighscoreName);
@@ -265,7 +265,6 @@ namespace Old_Space
                                 fileStream.Close();
                             }
                         }                        
-                        container.Dispose();
                     }
                 }
             }

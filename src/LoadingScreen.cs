@@ -206,6 +206,7 @@ namespace Old_Space
                     // Join blocks until the worker has left its loop, so its last Clear and
                     // Present finish before this method returns.
                     backgroundThread.Join();
+                    backgroundThreadExit.Close();
                 }
                 // Resetting elapsed time keeps the long load from showing up as one large elapsed
                 // step in the next frame.

@@ -194,7 +194,7 @@ namespace Old_Space
                 GameGlobals.mapTarget.Y = GameGlobals.maphighlightIndexY * highlightHeight + 72 + highlightHeight/2;
                 rectTarget.X = (int)GameGlobals.mapTarget.X - 10;
                 rectTarget.Y = (int)GameGlobals.mapTarget.Y - 10;
-                posTargetText = new Vector2(rectTarget.X + 10, rectTarget.Y + rectTarget.Height + 16);
+                posTargetText = new Vector2(rectTarget.X + 10, rectTarget.Y + rectTarget.Height + 6);
                 // This must come after mapTarget is set, because GetSector reads it. For (768,360)
                 // the result is "Sector 3B".
                 GameGlobals.mapTargetSector = GetSector();

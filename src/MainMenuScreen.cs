@@ -99,10 +99,10 @@ namespace Old_Space
             {
                 if (!GameLoadHighscoresRequested)
                 {
-                    GameLoadHighscoresRequested = true;
                     if (!Guide.IsVisible)
                     {
                         GameGlobals.storageResult = Guide.BeginShowStorageDeviceSelector(null, null);
+                        GameLoadHighscoresRequested = true;
                     }
                 }
             }
@@ -115,7 +115,7 @@ namespace Old_Space
                 if ((GameGlobals.storageDevice != null) && (GameGlobals.storageDevice.IsConnected))
                 {
                     // Open a storage container.
-                    StorageContainer container = GameGlobals.storageDevice.OpenContainer(GameGlobals.GameName);
+                    using StorageContainer container = GameGlobals.storageDevice.OpenContainer(GameGlobals.GameName);
 
                     // Get the path of the save game.
                     string filename = Path.Combine(container.Path, GameGlobals.GameHighscoreName);
@@ -161,8 +161,6 @@ namespace Old_Space
                             stream.Close();
                         }
                     }
-
-                    container.Dispose();
                 }
             }
             catch (Exception)

@@ -43,7 +43,7 @@ namespace Old_Space
             get { return camera; }
             set 
             { 
-                // Only systems already in the list receive the camera. All seven are added in the
+                // Only systems already in the list receive the camera. All eleven are added in the
                 // constructor, so any set after construction reaches each of them.
                 camera = value;
                 for (int i = 0; i < particleSystems.Count; i++)
@@ -67,6 +67,10 @@ namespace Old_Space
             asteroidExplosionSparks = new AsteroidExplosionSparks(GameGlobals.game);
             engineTrailSmoke = new EngineTrailSmoke(GameGlobals.game);
             engineTrailSparks = new EngineTrailSparks(GameGlobals.game);
+            weaponPulseCyprus = new WeaponPulse(GameGlobals.game, GameGlobals.colorCyprusMin, GameGlobals.colorCyprus, 8);
+            weaponPulseDenali = new WeaponPulse(GameGlobals.game, GameGlobals.colorDenaliMin, GameGlobals.colorDenali, 8);
+            weaponPulseFiji = new WeaponPulse(GameGlobals.game, GameGlobals.colorFijiMin, GameGlobals.colorFiji, 8);
+            weaponPulseMatterhorn = new WeaponPulse(GameGlobals.game, GameGlobals.colorMatterhornMin, GameGlobals.colorMatterhorn, 8);
 
             particleSystems.Add(explosionFire);
             particleSystems.Add(explosionBig);
@@ -75,6 +79,10 @@ namespace Old_Space
             particleSystems.Add(asteroidExplosionSparks);
             particleSystems.Add(engineTrailSmoke);
             particleSystems.Add(engineTrailSparks);
+            particleSystems.Add(weaponPulseCyprus);
+            particleSystems.Add(weaponPulseDenali);
+            particleSystems.Add(weaponPulseFiji);
+            particleSystems.Add(weaponPulseMatterhorn);
         }
 
         public override void Initialize()

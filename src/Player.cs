@@ -225,6 +225,9 @@ namespace Old_Space
                 case GameEnums.FactionType.Matterhorn:
                     FactionRank = GameEnums.GetMatterhornRank((GameEnums.MatterhornRank)LevelIndex);
                     break;
+                case GameEnums.FactionType.SpiceHunter:
+                    FactionRank = GameEnums.GetSpiceHunterRank((GameEnums.SpiceHunterRank)LevelIndex);
+                    break;
                 default:
                     break;
             }

@@ -293,7 +293,7 @@ namespace Old_Space
                         //Set turret to shoot at a moving target.
                         // A*x^2 + B*x + C = 0 where
                         // A = Dot(VelT,VelT) - ShotSpeed^2
-                        // B = 2 * Dot(VelT,(P0T-P0))
+                        // B = 2 * Dot(VelT,(P0-P0T))
                         // C = Dot((P0T-P0), (P0T-P0))
                         float A = 0, B = 0, C = 0;
                         if (TargetIsHunter)
@@ -309,8 +309,8 @@ namespace Old_Space
                             C = Vector3.Dot((Position - GameGlobals.players[PlayerTargetIndex].ship.Position), (Position - GameGlobals.players[PlayerTargetIndex].ship.Position));
                         }
 
-                        // solve quadratic formula with a=A, b=B, c=C
-                        float x = (B + (float)Math.Sqrt(B * B - 4 * A * C)) / (2 * A);
+                        // solve quadratic formula with a=A, b=-B, c=C, taking the positive root
+                        float x = (B - (float)Math.Sqrt(B * B - 4 * A * C)) / (2 * A);
                         if (TargetIsHunter)
                         {
                             posTempV3 += x * GameGlobals.spicehunters[PlayerTargetIndex].ship.Velocity;

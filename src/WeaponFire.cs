@@ -212,6 +212,7 @@ namespace Old_Space
                     if (tmpInt != -1)
                     {
                         playertargetindex = tmpInt;
+                        TargetIsHunter = false;
                         asteroidindex = -1;
                     }
                     else
@@ -227,18 +228,11 @@ namespace Old_Space
                 }
             }
 
-			if ((playerindex != -1 && (position - Target).Length() < 8.0f) || (asteroidindex != -1 && (position - Target).Length() < 18.0f))
+			if ((playertargetindex != -1 && (position - Target).Length() < 8.0f) || (asteroidindex != -1 && (position - Target).Length() < 18.0f))
 			{
 				if (asteroidindex != -1)
 				{
-					if (IsHunter)
-                    {
-                        asteroidindex = GameGlobals.lstAsteroids.FindIndex(u => u.Name == GameGlobals.spicehunters[playerindex].ship.PlayerTargetName);
-                    }
-                    else
-                    {
-                        asteroidindex = GameGlobals.lstAsteroids.FindIndex(u => u.Name == GameGlobals.players[playerindex].ship.PlayerTargetName);
-                    }
+					asteroidindex = GameGlobals.lstAsteroids.FindIndex(u => u.Position == target);
 					if (asteroidindex != -1 && !GameGlobals.lstAsteroids[asteroidindex].IsDestroyed)
 					{
 						attackRoll = GameGlobals.RollDual20();
@@ -510,8 +504,7 @@ namespace Old_Space
 									attackRoll = 0;
 								}
 								attackRoll *= 10;
-								percent = attackRoll / 100.0f;
-								attackDamage -= (int)(attackDamage * percent / 4);
+								attackDamage -= (int)(attackDamage * (attackRoll / 100.0f) / 4);
 								if (attackDamage < 0)
 								{
 									attackDamage = 1;

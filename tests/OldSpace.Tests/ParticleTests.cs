@@ -43,5 +43,22 @@ namespace OldSpace.Tests
                 Assert.Equal(0, MenuTests.Get<int>(debris, "count"));
             });
         }
+
+        [Fact]
+        public void EachFactionsWeaponPulseGoesToItsOwnSystem()
+        {
+            game.Run(() =>
+            {
+                ParticleManager particles = new ParticleManager(game.Game);
+                particles.Initialize();
+                string[] pulses = { "weaponPulseCyprus", "weaponPulseDenali", "weaponPulseFiji", "weaponPulseMatterhorn" };
+                for (int faction = 0; faction < 4; faction++)
+                {
+                    particles.CreateWeaponPulse(Vector3.Zero, faction);
+                    for (int i = 0; i < 4; i++)
+                        Assert.Equal(i <= faction ? 1 : 0, MenuTests.Get<int>(MenuTests.Get<ParticleSystem>(particles, pulses[i]), "count"));
+                }
+            });
+        }
     }
 }

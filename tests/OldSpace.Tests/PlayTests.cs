@@ -194,9 +194,70 @@ namespace OldSpace.Tests
         }
 
         [Fact]
+        public void AimLeadsAMovingShipAndAManualShotStrikesWhatItReaches()
+        {
+            Play();
+            GameTime frame = new GameTime(TimeSpan.Zero, TimeSpan.FromTicks(166667));
+            Player enemy = GameGlobals.players.First(p => p.playerFaction != Me.playerFaction);
+            int enemyIndex = GameGlobals.players.IndexOf(enemy);
+            game.Run(() =>
+            {
+                // A ship crossing the line of fire is aimed at ahead of where it is, not behind.
+                enemy.ship.Position = Me.ship.Position + new Vector3(30, 0, 0);
+                enemy.ship.Velocity = new Vector3(0, 1, 0);
+                Me.ship.targetPosition = enemy.ship.Position;
+                Me.ship.PlayerTargetIndex = enemyIndex;
+                Me.ship.TargetIsHunter = false;
+                Me.ship.Fired = false;
+                Me.ship.Update(frame);
+                Assert.InRange(Me.ship.ShotAngle, 0.0001f, 0.1f);
+            });
+
+            Me.Attack = 30;
+            enemy.Maneuverability = 0;
+            GameGlobals.SpiceHuntersHunting = true;
+            GameGlobals.NoProtection = true;
+            try
+            {
+                game.Run(() =>
+                {
+                    // A shot fired at a hunter that reaches a pilot instead strikes that pilot.
+                    foreach (Player other in GameGlobals.players.Where(p => p != Me))
+                        other.ship.Position = Me.ship.Position + new Vector3(0, 300, 0);
+                    enemy.ship.Position = Me.ship.Position + new Vector3(3, 0, 0);
+                    int health = enemy.ship.ShieldsCurrent + enemy.ship.HullCurrent;
+                    WeaponFire shot = new WeaponFire();
+                    shot.Initialize(Vector3.Zero, 1, 1, 0, Vector3.One, -1, 0, false, true);
+                    Assert.False(shot.Update(frame));
+                    Assert.True(enemy.ship.ShieldsCurrent + enemy.ship.HullCurrent < health);
+
+                    // A shot that reaches an asteroid harms that one, not the named target.
+                    Asteroid named = GameGlobals.lstAsteroids[0];
+                    Asteroid reached = GameGlobals.lstAsteroids.Skip(1).First(a =>
+                        GameGlobals.lstAsteroids.All(b => b == a || (b.Position - a.Position).Length() > 40)
+                        && GameGlobals.players.Concat(GameGlobals.spicehunters).All(p => p == Me || (p.ship.Position - a.Position).Length() > 20));
+                    Me.ship.PlayerTargetName = named.Name;
+                    Me.ship.Position = reached.Position + new Vector3(5, 0, 0);
+                    int namedHull = named.HullCurrent, reachedHull = reached.HullCurrent;
+                    shot = new WeaponFire();
+                    shot.Initialize(Vector3.Zero, 1, 1, 0, Vector3.One, 0, -1, false, false);
+                    Assert.False(shot.Update(frame));
+                    Assert.Equal(namedHull, named.HullCurrent);
+                    Assert.True(reached.HullCurrent < reachedHull);
+                });
+            }
+            finally
+            {
+                GameGlobals.NoProtection = false;
+                GameGlobals.SpiceHuntersHunting = false;
+            }
+        }
+
+        [Fact]
         public void ShotsBreakAnAsteroidIntoSpiceThatIsCollectedByFlyingOverIt()
         {
             GameplayScreen gameplay = Play();
+            Me.mission = Tests.Play.Mission(GameEnums.MissionGoal.UpgradeShip);
             Asteroid rock = GameGlobals.lstAsteroids.Where(a => a.factionType != Me.playerFaction).OrderBy(a => a.HullCurrent).First();
             Me.ship.Velocity = Vector3.Zero;
             Me.ship.Position = rock.Position + new Vector3(70, 0, 0);
