@@ -25,7 +25,7 @@ namespace Old_Space
             graphics.PreferredBackBufferWidth = 1280;
             graphics.PreferredBackBufferHeight = 720;          
             graphics.IsFullScreen = false;
-            graphics.GraphicsProfile = Microsoft.Xna.Framework.Graphics.GraphicsProfile.Reach;
+            graphics.GraphicsProfile = GraphicsProfile.Reach;
             screenManager = new ScreenManager(this);
             Components.Add(screenManager);
             MusicManager.Initialize();
@@ -45,7 +45,7 @@ namespace Old_Space
             GameGlobals.game = this;
             GameGlobals.content = Content; 
             screenManager.AddScreen(new IntroScreen());
-            GameGlobals.gamecomponents.Add(new Microsoft.Xna.Framework.GamerServices.GamerServicesComponent(this));
+            GameGlobals.gamecomponents.Add(new GamerServicesComponent(this));
         }
 
         /// <summary>

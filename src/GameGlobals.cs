@@ -234,72 +234,72 @@ namespace Old_Space
 
         
         
-        public static Microsoft.Xna.Framework.Vector3 posSpiceHunterStart = new Vector3(1280, -360, 0);
-        public static Microsoft.Xna.Framework.Vector3 posSpiceHunterEnd = new Vector3(-GameGlobals.safezoneX, -360, 0);
+        public static Vector3 posSpiceHunterStart = new Vector3(1280, -360, 0);
+        public static Vector3 posSpiceHunterEnd = new Vector3(-GameGlobals.safezoneX, -360, 0);
         
 
         public static float[] ShotRefireDelay = { 0.4f, 0.41f, 0.42f, 0.43f, 0.44f, 0.45f, 0.46f, 0.47f };
 
-        public static Microsoft.Xna.Framework.Graphics.Texture2D texButtonA;
-        public static Microsoft.Xna.Framework.Graphics.Texture2D texButtonB;
-        public static Microsoft.Xna.Framework.Graphics.Texture2D texButtonX;
-        public static Microsoft.Xna.Framework.Graphics.Texture2D texButtonY;
-        public static Microsoft.Xna.Framework.Graphics.Texture2D texButtonBack;
-        public static Microsoft.Xna.Framework.Graphics.Texture2D uparrowTexture;
-        public static Microsoft.Xna.Framework.Graphics.Texture2D downarrowTexture;
-        public static Microsoft.Xna.Framework.Graphics.Texture2D texButtonLB;
-        public static Microsoft.Xna.Framework.Graphics.Texture2D texButtonRB;
-        public static Microsoft.Xna.Framework.Graphics.Texture2D texBar;
-        public static Microsoft.Xna.Framework.Graphics.Texture2D texBarBorder;
-        public static Microsoft.Xna.Framework.Graphics.Texture2D texCyprusLeader;
-        public static Microsoft.Xna.Framework.Graphics.Texture2D texDenaliLeader;
-        public static Microsoft.Xna.Framework.Graphics.Texture2D texMatterhornLeader;
-        public static Microsoft.Xna.Framework.Graphics.Texture2D texFijiLeader;
-        public static Microsoft.Xna.Framework.Graphics.Texture2D texCyprusPilot;
-        public static Microsoft.Xna.Framework.Graphics.Texture2D texFijiPilot;
-        public static Microsoft.Xna.Framework.Graphics.Texture2D texMatterhornPilot;
-        public static Microsoft.Xna.Framework.Graphics.Texture2D texDenaliPilot;
-        public static Microsoft.Xna.Framework.Graphics.Texture2D texBullet;
+        public static Texture2D texButtonA;
+        public static Texture2D texButtonB;
+        public static Texture2D texButtonX;
+        public static Texture2D texButtonY;
+        public static Texture2D texButtonBack;
+        public static Texture2D uparrowTexture;
+        public static Texture2D downarrowTexture;
+        public static Texture2D texButtonLB;
+        public static Texture2D texButtonRB;
+        public static Texture2D texBar;
+        public static Texture2D texBarBorder;
+        public static Texture2D texCyprusLeader;
+        public static Texture2D texDenaliLeader;
+        public static Texture2D texMatterhornLeader;
+        public static Texture2D texFijiLeader;
+        public static Texture2D texCyprusPilot;
+        public static Texture2D texFijiPilot;
+        public static Texture2D texMatterhornPilot;
+        public static Texture2D texDenaliPilot;
+        public static Texture2D texBullet;
 
         //Colors
-        public static Microsoft.Xna.Framework.Color colorTitleText = new Color(138, 196, 233);
-        public static Microsoft.Xna.Framework.Color colorDefaultText = new Color(145, 191, 215);
-        public static Microsoft.Xna.Framework.Color colorAButtonText = new Color(71, 174, 000);
-        public static Microsoft.Xna.Framework.Color colorXButtonText = new Color(38, 69, 240);
-        public static Microsoft.Xna.Framework.Color colorYButtonText = new Color(240, 230, 46);
-        public static Microsoft.Xna.Framework.Color colorBButtonText = new Color(174, 000, 003);
-        public static Microsoft.Xna.Framework.Color colorSelectedMenuText = new Color(145, 191, 215);
-        public static Microsoft.Xna.Framework.Color colorUnselectedTabText = new Color(0, 15, 26);
-        public static Microsoft.Xna.Framework.Color colorMenuText = new Color(64, 75, 83);
+        public static Color colorTitleText = new Color(138, 196, 233);
+        public static Color colorDefaultText = new Color(145, 191, 215);
+        public static Color colorAButtonText = new Color(71, 174, 000);
+        public static Color colorXButtonText = new Color(38, 69, 240);
+        public static Color colorYButtonText = new Color(240, 230, 46);
+        public static Color colorBButtonText = new Color(174, 000, 003);
+        public static Color colorSelectedMenuText = new Color(145, 191, 215);
+        public static Color colorUnselectedTabText = new Color(0, 15, 26);
+        public static Color colorMenuText = new Color(64, 75, 83);
 
-        public static Microsoft.Xna.Framework.Color colorDaca = new Color(0, 76, 255);
-        public static Microsoft.Xna.Framework.Color colorEser = new Color(0, 191, 2);
-        public static Microsoft.Xna.Framework.Color colorNeva = new Color(128, 0, 191);
-        public static Microsoft.Xna.Framework.Color colorLysa = new Color(191, 123, 000);
-        public static Microsoft.Xna.Framework.Color colorLopor = new Color(125, 134, 137);
-        public static Microsoft.Xna.Framework.Color colorLohg = new Color(159, 000, 017);
+        public static Color colorDaca = new Color(0, 76, 255);
+        public static Color colorEser = new Color(0, 191, 2);
+        public static Color colorNeva = new Color(128, 0, 191);
+        public static Color colorLysa = new Color(191, 123, 000);
+        public static Color colorLopor = new Color(125, 134, 137);
+        public static Color colorLohg = new Color(159, 000, 017);
 
-        public static Microsoft.Xna.Framework.Vector4 colorLightDefault = new Vector4(1.0f, 1.0f, 1.0f, 1.0f);
+        public static Vector4 colorLightDefault = new Vector4(1.0f, 1.0f, 1.0f, 1.0f);
 
-        public static Microsoft.Xna.Framework.Color colorCyprus = new Color(81, 180, 219);
-        public static Microsoft.Xna.Framework.Color colorCyprusMin = new Color(40, 90, 109);
-        public static Microsoft.Xna.Framework.Color colorFiji = new Color(93, 173, 51);
-        public static Microsoft.Xna.Framework.Color colorFijiMin = new Color(47, 87, 26);
-        public static Microsoft.Xna.Framework.Color colorMatterhorn = new Color(78, 106, 174);
-        public static Microsoft.Xna.Framework.Color colorMatterhornMin = new Color(39, 53, 87);
-        public static Microsoft.Xna.Framework.Color colorDenali = new Color(217, 120, 28);
-        public static Microsoft.Xna.Framework.Color colorDenaliMin = new Color(109, 60, 14);
-        public static Microsoft.Xna.Framework.Color colorNebula = new Color(65, 28, 82,150);
+        public static Color colorCyprus = new Color(81, 180, 219);
+        public static Color colorCyprusMin = new Color(40, 90, 109);
+        public static Color colorFiji = new Color(93, 173, 51);
+        public static Color colorFijiMin = new Color(47, 87, 26);
+        public static Color colorMatterhorn = new Color(78, 106, 174);
+        public static Color colorMatterhornMin = new Color(39, 53, 87);
+        public static Color colorDenali = new Color(217, 120, 28);
+        public static Color colorDenaliMin = new Color(109, 60, 14);
+        public static Color colorNebula = new Color(65, 28, 82,150);
 
-        public static Microsoft.Xna.Framework.Color colorSpiceHunter = new Color(235, 184, 001);
+        public static Color colorSpiceHunter = new Color(235, 184, 001);
 
-        public static Microsoft.Xna.Framework.Color colorTargetLocation = new Color(037,171,043,200);
-        public static Microsoft.Xna.Framework.Color colorTargetReticule = new Color(252,020,000,240);
+        public static Color colorTargetLocation = new Color(037,171,043,200);
+        public static Color colorTargetReticule = new Color(252,020,000,240);
 
-        public static Microsoft.Xna.Framework.Color colorHealth = new Color(191,020,000);
+        public static Color colorHealth = new Color(191,020,000);
         
 
-        public static Microsoft.Xna.Framework.Color colorShields = new Color(000,039,255);
+        public static Color colorShields = new Color(000,039,255);
 
 
         //Audio
@@ -329,8 +329,8 @@ namespace Old_Space
 
         //SOUNDCUE FILES
 
-        public static Microsoft.Xna.Framework.Audio.Cue cueMusicMain;
-        public static Microsoft.Xna.Framework.Audio.Cue cueMusicMenu;
+        public static Cue cueMusicMain;
+        public static Cue cueMusicMenu;
 
 
         //Names
@@ -354,14 +354,14 @@ namespace Old_Space
 
         public static string[] tutorialInfo = {"There are 4 factions to choose from.", "The game ends when you are able to take the Faction Leader into Makeout Nebula.", "Attacking other pilots without getting SMART points first can be detrimental.", "Each faction has different rank names.", "The higher the rank you obtain the more dangerous the battles will become.", "The SMART System lets you customize the strengths of your pilot.", "Work your way up the ranks of the Factions to gain better base ships.", "Head to your base when your ship has taken a beating to repair it"};
 
-        public static Microsoft.Xna.Framework.Game game;
-        public static Microsoft.Xna.Framework.GameComponentCollection gamecomponents;
-        public static Microsoft.Xna.Framework.Content.ContentManager content;
+        public static Game game;
+        public static GameComponentCollection gamecomponents;
+        public static ContentManager content;
         public static XSIXNARuntime.XSISASContainer SASData;
         
-        public static Microsoft.Xna.Framework.Graphics.SpriteBatch spriteBatch;
-        public static Microsoft.Xna.Framework.Graphics.SpriteFont gameFont;
-        public static Microsoft.Xna.Framework.Graphics.SpriteFont labelFont;
+        public static SpriteBatch spriteBatch;
+        public static SpriteFont gameFont;
+        public static SpriteFont labelFont;
 
         public static bool LoadGame = false;
         public static string GameSaveName = "maingame.sav";
@@ -378,7 +378,7 @@ namespace Old_Space
         public static GameEnums.GameDifficulty gameDifficulty;
         public static GameEnums.GameState currentGameState;
         //User control variables
-        public static Microsoft.Xna.Framework.PlayerIndex controllingPlayer;
+        public static PlayerIndex controllingPlayer;
 
         //factions
         public static List<FactionBase> lstFactions;
@@ -387,20 +387,20 @@ namespace Old_Space
         //old spice
         public static List<OldSpice> lstOldSpice;
 
-        public static List<Old_Space.Asteroid> lstTempAsteroidTargets;
-        public static List<Old_Space.Player> lstTempPlayerTargets;
+        public static List<Asteroid> lstTempAsteroidTargets;
+        public static List<Player> lstTempPlayerTargets;
         public static List<Player> lstElusiveSpice;
         public static Ship elusiveSpice;
 
         public static WeaponFireManager Shots;
 
-        private static Microsoft.Xna.Framework.Matrix[] transforms;
-        private static Microsoft.Xna.Framework.Matrix[] bones;
-        private static Microsoft.Xna.Framework.Graphics.ModelMesh mesh;
-        private static Microsoft.Xna.Framework.Graphics.Effect effect;
+        private static Matrix[] transforms;
+        private static Matrix[] bones;
+        private static ModelMesh mesh;
+        private static Effect effect;
         private static XSIXNARuntime.XSIAnimationData l_Animations;
 
-        public static Microsoft.Xna.Framework.Storage.StorageDevice storageDevice;
+        public static StorageDevice storageDevice;
         public static IAsyncResult storageResult;
 
         
@@ -415,8 +415,8 @@ namespace Old_Space
         //      color - color of the text
         //
         //************************************************************************
-        public static void DrawCenteredText(Microsoft.Xna.Framework.Graphics.SpriteBatch spriteBatch, Microsoft.Xna.Framework.Graphics.SpriteFont font,
-                                string text, Vector2 position, Microsoft.Xna.Framework.Color color)
+        public static void DrawCenteredText(SpriteBatch spriteBatch, SpriteFont font,
+                                string text, Vector2 position, Color color)
         {
 
             if (string.IsNullOrEmpty(text))
@@ -432,10 +432,10 @@ namespace Old_Space
         }
 
         //Pass in a model and it’s transform
-       public static void DrawModel(ref Microsoft.Xna.Framework.Graphics.Model m, ref Microsoft.Xna.Framework.Matrix modelTransform, Vector3 colorOfModel)
+       public static void DrawModel(ref Model m, ref Matrix modelTransform, Vector3 colorOfModel)
        {
            l_Animations = m.Tag as XSIXNARuntime.XSIAnimationData;
-           transforms = new Microsoft.Xna.Framework.Matrix[m.Bones.Count];
+           transforms = new Matrix[m.Bones.Count];
            m.Root.Transform = modelTransform;
            m.CopyAbsoluteBoneTransformsTo(transforms);
 
@@ -542,7 +542,7 @@ namespace Old_Space
             return result;
         }
 
-        public static Vector2 Get2DPositionFrom3DPosition( ref Microsoft.Xna.Framework.Vector3 pos3d, ref Microsoft.Xna.Framework.Matrix view, ref Microsoft.Xna.Framework.Matrix projection)
+        public static Vector2 Get2DPositionFrom3DPosition( ref Vector3 pos3d, ref Matrix view, ref Matrix projection)
         {
             float WIN_H = 360, WIN_W = 640;
             Vector4 pos2d = new Vector4(pos3d, 1);
@@ -558,12 +558,12 @@ namespace Old_Space
             int result = 0;
             int first = randomGen.Next(0, 20) + 1;
             int second = randomGen.Next(0, 20) + 1;
-            result = System.Math.Abs(first - second);
+            result = Math.Abs(first - second);
             result = ShieldRegen - result;
             return result;
         }
 
-        public static bool PlayerSignedIn(Microsoft.Xna.Framework.PlayerIndex player)
+        public static bool PlayerSignedIn(PlayerIndex player)
         {
             bool result = false;
             

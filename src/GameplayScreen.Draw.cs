@@ -20,7 +20,7 @@ namespace Old_Space
 		/// </summary>
 		public override void Draw(GameTime gameTime)
 		{
-			this.ScreenManager.GraphicsDevice.Clear(Microsoft.Xna.Framework.Color.Black);
+			this.ScreenManager.GraphicsDevice.Clear(Color.Black);
 			this.ScreenManager.GraphicsDevice.BlendState = BlendState.Opaque;
 			this.ScreenManager.GraphicsDevice.DepthStencilState = DepthStencilState.Default;
 			this.ScreenManager.GraphicsDevice.RasterizerState = RasterizerState.CullCounterClockwise;
@@ -65,7 +65,7 @@ namespace Old_Space
 
 							//draw y button press
 							spriteBatch.Begin();
-							spriteBatch.Draw(GameGlobals.texButtonY, rectYButton, Microsoft.Xna.Framework.Color.White);
+							spriteBatch.Draw(GameGlobals.texButtonY, rectYButton, Color.White);
 							GameGlobals.DrawCenteredText(spriteBatch, GameGlobals.gameFont, strYButtonText, posYButtonText, GameGlobals.players[0].playerFactionColor);
 							spriteBatch.End();
 						}
@@ -192,7 +192,7 @@ namespace Old_Space
 					}
 
 					strFps = fps + " fps.";
-					spriteBatch.DrawString(Font, strFps, new Vector2(148, 30), new Microsoft.Xna.Framework.Color((byte)255,(byte)255,(byte)255));
+					spriteBatch.DrawString(Font, strFps, new Vector2(148, 30), new Color((byte)255,(byte)255,(byte)255));
 					strFps = "";
 
 					spriteBatch.End();
@@ -268,7 +268,7 @@ namespace Old_Space
 					{
 						rectPoint.X = rectPointPlayer.X + (((int)lstTempAsteroidTargets[i].Position.X - (int)GameGlobals.players[0].ship.Position.X) / 2);
 						rectPoint.Y = rectPointPlayer.Y + (((int)(-lstTempAsteroidTargets[i].Position.Y) - (int)(-GameGlobals.players[0].ship.Position.Y)) / 2);
-						spriteBatch.Draw(texPoint, rectPoint, Microsoft.Xna.Framework.Color.Tan);
+						spriteBatch.Draw(texPoint, rectPoint, Color.Tan);
 					}
 					#endregion
 
@@ -282,11 +282,11 @@ namespace Old_Space
 
 						if (lstTempPlayerTargets[i].playerFaction == GameGlobals.players[0].playerFaction)
 						{
-							spriteBatch.Draw(texPoint, rectPoint, Microsoft.Xna.Framework.Color.Green);
+							spriteBatch.Draw(texPoint, rectPoint, Color.Green);
 						}
 						else
 						{
-							spriteBatch.Draw(texPoint, rectPoint, Microsoft.Xna.Framework.Color.Red);
+							spriteBatch.Draw(texPoint, rectPoint, Color.Red);
 						}
 					}
 					#endregion
@@ -332,7 +332,7 @@ namespace Old_Space
 					#region Draw A button text and reload percentage
 					if (!GameGlobals.NoProtection)
 					{
-						spriteBatch.Draw(GameGlobals.texButtonA, rectAButton, Microsoft.Xna.Framework.Color.White);
+						spriteBatch.Draw(GameGlobals.texButtonA, rectAButton, Color.White);
 
 						if (GameGlobals.players[0].ship.Fired == true)
 						{

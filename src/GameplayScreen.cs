@@ -19,7 +19,7 @@ namespace Old_Space
     {
         #region Fields
 
-        private Microsoft.Xna.Framework.Vector2 posTempV2 = Microsoft.Xna.Framework.Vector2.Zero;
+        private Vector2 posTempV2 = Vector2.Zero;
         private int tmpIndex = -1;
 
         ContentManager content;

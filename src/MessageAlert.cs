@@ -6,7 +6,7 @@ namespace Old_Space
     public class MessageAlert
     {
         public string MessageText;
-        public Microsoft.Xna.Framework.Color MessageColor;
+        public Color MessageColor;
         public int MessageShowTime;
         public int SecondsShown;
         public Vector2 MessageLocation;

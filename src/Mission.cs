@@ -7,7 +7,7 @@ namespace Old_Space
         public string MissionText;
         public string MissionSummary;
         public int Rank;
-        public Microsoft.Xna.Framework.Color LeaderColor;
+        public Color LeaderColor;
         public string TargetName;
         public bool Enemy;
         public bool SpiceGoal;

@@ -49,7 +49,7 @@ namespace Old_Space
 		private Vector2 posTmpV2;
 		private string strXPMessage;
 
-		private Microsoft.Xna.Framework.Matrix worldMatrix;
+		private Matrix worldMatrix;
 		private XSIAnimationData l_Animations;
 		private Matrix[] transforms;
 		private Matrix[] bones;
@@ -172,7 +172,7 @@ namespace Old_Space
 			posTmpV2 = GameGlobals.Get2DPositionFrom3DPosition(ref position, ref GameGlobals.SASData.View, ref GameGlobals.SASData.Projection);
 			rectBullet = new Rectangle((int)posTmpV2.X, (int)posTmpV2.Y, ext, ext);
 		}
-		public void LoadContent(Game game, Microsoft.Xna.Framework.Graphics.Model boltmodel)
+		public void LoadContent(Game game, Model boltmodel)
 		{
 			boltModel = boltmodel;
 		}
