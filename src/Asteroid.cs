@@ -128,7 +128,7 @@ namespace Old_Space
             posTempV2 = GameGlobals.Get2DPositionFrom3DPosition(ref posTempV3, ref GameGlobals.SASData.View, ref GameGlobals.SASData.Projection);
 
             // The hull fraction scales the bar; 7 of 10 hull points gives 0.7.
-            tempValue = (float)((float)HullCurrent / (float)HullMax);
+            tempValue = (float)HullCurrent / HullMax;
             // The bar is centred on the projected point: its left edge is half the border width to
             // the left, and it sits 30 pixels below.
             posShipHull.X = posTempV2.X - GameGlobals.texBarBorder.Width / 2;

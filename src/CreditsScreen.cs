@@ -154,7 +154,7 @@ namespace Old_Space
 
             // Layer depth is 1 minus Y over 720, e.g. 0.5 at Y = 360, so lower text gets a smaller
             // depth; depth only affects order when the batch sorts by depth.
-            spriteBatch.DrawString(font, text, pos, color, 0.0f, Vector2.Zero, 1, new SpriteEffects(), 1.0f - (position.Y / (float)720));
+            spriteBatch.DrawString(font, text, pos, color, 0.0f, Vector2.Zero, 1, new SpriteEffects(), 1.0f - (position.Y / GameGlobals.iScreenHeight));
         }
 
         #endregion

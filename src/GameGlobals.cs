@@ -428,7 +428,7 @@ namespace Old_Space
             Vector2 size = font.MeasureString(text);
             Vector2 center = new Vector2(position.X - (int)size.X / 2, position.Y - (int)size.Y / 2);
 
-            spriteBatch.DrawString(font, text, center, color, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1f - position.Y / 720f);
+            spriteBatch.DrawString(font, text, center, color, 0f, Vector2.Zero, 1f, SpriteEffects.None, 1f - position.Y / iScreenHeight);
         }
 
         //Pass in a model and it’s transform
@@ -532,7 +532,7 @@ namespace Old_Space
             }
             float x = target.X - origin.X;
             float y = target.Y - origin.Y;
-            float targetAngle = (float)Math.Atan2((double)y, (double)x);
+            float targetAngle = (float)Math.Atan2(y, x);
             // Calculate the amount we need to turn
             targetAngle = MathHelper.WrapAngle(targetAngle - currentAngle);
             // Ensure we don't turn more than our turning speed

@@ -192,7 +192,7 @@ namespace Old_Space
 					}
 
 					strFps = fps + " fps.";
-					spriteBatch.DrawString(Font, strFps, new Vector2(148, 30), new Color((byte)255,(byte)255,(byte)255));
+					spriteBatch.DrawString(Font, strFps, new Vector2(148, 30), new Color(255,255,255));
 					strFps = "";
 
 					spriteBatch.End();
@@ -310,14 +310,14 @@ namespace Old_Space
 					#endregion
 
 					#region Draw change target indicator
-					spriteBatch.Draw(texPositionIndicator, rectTargetLocationIndicator, null, GameGlobals.colorTargetLocation, targetLocationIndicatorRotation, Vector2.Zero, SpriteEffects.None, (float)0);
+					spriteBatch.Draw(texPositionIndicator, rectTargetLocationIndicator, null, GameGlobals.colorTargetLocation, targetLocationIndicatorRotation, Vector2.Zero, SpriteEffects.None, 0f);
 
 					posTempV2.X = rectTargetLocationIndicator.X + rectTargetLocationIndicator.Width + 4;
 					posTempV2.Y = rectTargetLocationIndicator.Y + rectTargetLocationIndicator.Height;
 
 					spriteBatch.DrawString(GameGlobals.labelFont, GameGlobals.mapTargetSector, posTempV2, GameGlobals.colorTargetLocation);
 
-					spriteBatch.Draw(texPositionIndicator, rectTargetIndicator, null, GameGlobals.colorTargetReticule, targetIndicatorRotation, Vector2.Zero, SpriteEffects.None, (float)0);
+					spriteBatch.Draw(texPositionIndicator, rectTargetIndicator, null, GameGlobals.colorTargetReticule, targetIndicatorRotation, Vector2.Zero, SpriteEffects.None, 0f);
 
 					posTempV2.X = rectTargetIndicator.X + rectTargetIndicator.Width + 4;
 					posTempV2.Y = rectTargetIndicator.Y + rectTargetIndicator.Height;
@@ -472,8 +472,8 @@ namespace Old_Space
 
 			do
 			{
-				tmpResult.X = (float)GameGlobals.randomGen.Next(xpos * 256 + 128, xpos * 256 + 128 + 256);
-				tmpResult.Y = -(float)GameGlobals.randomGen.Next(ypos * 192 + 72, ypos * 192 + 72 + 192);
+				tmpResult.X = GameGlobals.randomGen.Next(xpos * 256 + 128, xpos * 256 + 128 + 256);
+				tmpResult.Y = -GameGlobals.randomGen.Next(ypos * 192 + 72, ypos * 192 + 72 + 192);
 				tmpResult.Z = -10;
 
 				tmpIndex = GameGlobals.lstAsteroids.FindIndex(delegate(Asteroid u) { return ((tmpResult - u.Position).Length() < 10); });
@@ -498,8 +498,7 @@ namespace Old_Space
 		public string	GetAsteroidName(string factionLetter)
 		{
 			Int32	randNumber = GameGlobals.randomGen.Next(10000);
-			string	tmpResult = "a" + factionLetter.ToLower() + randNumber;
-			return tmpResult;
+			return "a" + factionLetter.ToLower() + randNumber;
 		}
 
 		private void	CreateMissions()

@@ -100,9 +100,7 @@ namespace Old_Space
                 GameGlobals.players[0].ship.Fired = tmpPosV2 != Vector2.Zero;
             }
 
-            tmpPos2 = new Vector2(tiltAmount,tiltAmount2);
-
-            GameGlobals.players[0].UpdateShip(tmpPos2,tmpPosV2);
+            GameGlobals.players[0].UpdateShip(new Vector2(tiltAmount,tiltAmount2),tmpPosV2);
 
             //Camera
             Interest.X = GameGlobals.players[0].ship.Position.X;

@@ -32,7 +32,6 @@ namespace Old_Space
             int i, j, k;
             Vector3 tmpVector;
             float distanceToTarget;
-            double randomChance;
             string strSpiceAsset;
             OldSpice newSpice;
             Player tmpPlayer;
@@ -764,9 +763,7 @@ namespace Old_Space
                             }
 
                             // sometimes an elusive spice escapes toward the last faction
-                            randomChance = GameGlobals.randomGen.NextDouble();
-
-                            if (randomChance < .2)
+                            if (GameGlobals.randomGen.NextDouble() < .2)
                             {
                                 tmpPlayer = new Player();
                                 tmpPlayer.ship = new Ship(GameGlobals.lstAsteroids[i].Position, "", "Old Elusive Spice", particles);

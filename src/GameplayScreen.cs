@@ -167,7 +167,6 @@ namespace Old_Space
 
         string strTemp;
         Vector2 tmpPosV2 = Vector2.Zero;
-        Vector2 tmpPos2 = Vector2.Zero;
 
         #endregion
 

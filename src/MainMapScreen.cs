@@ -280,11 +280,10 @@ namespace Old_Space
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
             Viewport viewport = ScreenManager.GraphicsDevice.Viewport;
 
-            byte fade = TransitionAlpha;
             // Map and highlight are tinted with the player's faction colour, and the alpha is
             // taken from the screen's transition so they fade in and out with it.
             Color fadeColor = new Color(GameGlobals.players[0].playerFactionColor.R, GameGlobals.players[0].playerFactionColor.G, GameGlobals.players[0].playerFactionColor.B, TransitionAlpha);
-            Color flashColor = new Color((byte)255, (byte)255, (byte)0, fade);
+            Color flashColor = new Color((byte)255, (byte)255, (byte)0, TransitionAlpha);
 
             float flashPct = (float)gameTime.TotalGameTime.TotalSeconds;
 

@@ -215,9 +215,8 @@ namespace Old_Space
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
             Viewport viewport = ScreenManager.GraphicsDevice.Viewport;
           
-            byte fade = TransitionAlpha;
             Color FrameColor = new Color(GameGlobals.players[0].playerFactionColor.R, GameGlobals.players[0].playerFactionColor.G, GameGlobals.players[0].playerFactionColor.B, TransitionAlpha);
-            Color colorSelected = new Color((byte)255, (byte)255, (byte)0, fade);
+            Color colorSelected = new Color((byte)255, (byte)255, (byte)0, TransitionAlpha);
             
             // calculate transitions
             double time = gameTime.TotalGameTime.TotalSeconds;

@@ -145,9 +145,7 @@ namespace Old_Space
         {
             // Returns a new emitter on each call, tied to engineTrailSparks with the value 128.
             // The manager keeps no reference to it, so the caller holds it.
-            ParticleEmitter emitter = new ParticleEmitter(128.0f, position, engineTrailSparks);
-            
-            return emitter;
+            return new ParticleEmitter(128.0f, position, engineTrailSparks);
         }
 
         /// <summary>

@@ -349,8 +349,7 @@ namespace Old_Space
 
                     #region Vars for logic and textures
                     //Get SecondsSinceLastFrame time for logic
-                    TimeSpan spanSinceLastFrame = gameTime.ElapsedGameTime;
-                    float SecondsSinceLastFrame = (float)spanSinceLastFrame.TotalSeconds;
+                    float SecondsSinceLastFrame = (float)gameTime.ElapsedGameTime.TotalSeconds;
                     //decrease time till next shot is fired.
                     LastFireTime -= SecondsSinceLastFrame;
                     lastShieldRegenTime -= SecondsSinceLastFrame;
@@ -433,9 +432,9 @@ namespace Old_Space
                         AccuracyRolled = 0;
                     }
                     AccuracyRolled *= 10;
-                    percent = (((float)AccuracyRolled) / 100f);
+                    percent = AccuracyRolled / 100f;
 
-                    int PointToRegenShields = (int)(percent * (float)10);
+                    int PointToRegenShields = (int)(percent * GameGlobals.ShieldRegen);
                     if (PointToRegenShields < 2)
                     {
                         PointToRegenShields = 2;
@@ -445,7 +444,7 @@ namespace Old_Space
                     if (ShieldsCurrent < ShieldsMax)
                     {
                         ShieldsCurrent += PointToRegenShields;
-                        XPAward = (int)(percent * (float)10);
+                        XPAward = (int)(percent * 10);
                         if (IsHunter)
                         {
                             NumberOfRolls = GameGlobals.spicehunters[playerindex].Smarts;
@@ -468,8 +467,8 @@ namespace Old_Space
                                 AccuracyRolled = 0;
                             }
                             AccuracyRolled *= 10;
-                            percent = (((float)AccuracyRolled) / 100f);
-                            XPAward = XPAward + (int)(percent * (float)5);
+                            percent = AccuracyRolled / 100f;
+                            XPAward = XPAward + (int)(percent * 5);
                         }
 
                         String s = "shield use xp:" + XPAward;
@@ -508,7 +507,7 @@ namespace Old_Space
                                                                     ref GameGlobals.SASData.Projection);
 
                 //Shields Bar
-                tempValue = ((float)((float)ShieldsCurrent / (float)ShieldsMax));
+                tempValue = (float)ShieldsCurrent / ShieldsMax;
                 posShipShields.X = posTempV2.X - GameGlobals.texBarBorder.Width / 2;
                 posShipShields.Y = posTempV2.Y + 30;
                 rectShipShields.X = (int)posShipShields.X;
@@ -516,7 +515,7 @@ namespace Old_Space
                 rectShipShields.Width = (int)(GameGlobals.texBarBorder.Width * tempValue);
 
                 //HullCurrent Bar
-                tempValue = ((float)((float)HullCurrent / (float)HullMax));
+                tempValue = (float)HullCurrent / HullMax;
                 posShipHull.X = posShipShields.X;
                 posShipHull.Y = posShipShields.Y + GameGlobals.texBarBorder.Height + 2;
                 rectShipHull.X = (int)posShipHull.X;
