@@ -74,7 +74,7 @@ namespace Old_Space
             sbTop.Load(ScreenManager.Game.GraphicsDevice, texStars3);
 
 
-            posTitle = new Vector2(GameGlobals.iScreenCenterX - texTitle.Width / 2, 72) ;
+            posTitle = new Vector2(GameGlobals.iScreenCenterX - texTitle.Width / 2, GameGlobals.safezoneY) ;
             posMessageTicker = new Vector2(GameGlobals.iScreenCenterX - texMessage.Width / 2, GameGlobals.iScreenHeight - texMessage.Height+2);
             posChangeFaction = new Vector2(GameGlobals.iScreenCenterX, posTitle.Y + texTitle.Height + 30);
             posFactionName = new Vector2(posChangeFaction.X, posChangeFaction.Y + 30);

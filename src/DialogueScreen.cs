@@ -78,7 +78,7 @@ namespace Old_Space
 
             // Centres the window on a 1280×720 layout using integer halves. A 600×300 window lands
             // at (340, 210).
-            posWindow = new Vector2(640 - texTalkWindow.Width / 2, 360 - texTalkWindow.Height / 2);
+            posWindow = new Vector2(GameGlobals.iScreenCenterX - texTalkWindow.Width / 2, 360 - texTalkWindow.Height / 2);
 
             // The A prompt sits 16 px in from the left and 38 px above the bottom. With the
             // example window that is (356, 472), and its label starts 4 px to the right.
@@ -100,7 +100,7 @@ namespace Old_Space
 
             // The name is centred on x = 640, 20 px below the window top. The portrait goes 30 px
             // below that.
-            posNpcName = new Vector2(640, posWindow.Y + 20);
+            posNpcName = new Vector2(GameGlobals.iScreenCenterX, posWindow.Y + 20);
             posNpcPicture = new Vector2(posWindow.X + 14, posNpcName.Y + 30);
             // The message starts 8 px right of the portrait, so the portrait texture must be set
             // before LoadContent runs.

@@ -70,7 +70,7 @@ namespace Old_Space
         public override void HandleInput(InputState input)
         {
             // Detect any button presses from either controller.
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < InputState.MaxInputs; i++)
             {
                 // Only connected pads are checked. Because of the break, the lowest-numbered pad
                 // wins if two press in the same frame.

@@ -23,7 +23,7 @@ namespace Old_Space
             graphics = new GraphicsDeviceManager(this);
             graphics.PreferMultiSampling = false;    
             graphics.PreferredBackBufferWidth = 1280;
-            graphics.PreferredBackBufferHeight = 720;          
+            graphics.PreferredBackBufferHeight = GameGlobals.iScreenHeight;          
             graphics.IsFullScreen = false;
             graphics.GraphicsProfile = GraphicsProfile.Reach;
             screenManager = new ScreenManager(this);

@@ -152,9 +152,9 @@ namespace Old_Space
             texMinimapWindow = content.Load<Texture2D>("Textures/interface/minimapwindow");
             texPlayerInfoWindow = content.Load<Texture2D>("Textures/interface/playerstatwindow");
 
-            posMessageTicker = new Vector2((float)(640 - texMessage.Width / 2), (float)(648 - texMessage.Height + 2));
-            posMinimap =       new Vector2((1152 - texMinimapWindow.Width), 72);
-            posPlayerInfo =    new Vector2((128), 72);
+            posMessageTicker = new Vector2(GameGlobals.iScreenCenterX - texMessage.Width / 2, 648 - texMessage.Height + 2);
+            posMinimap =       new Vector2((1152 - texMinimapWindow.Width), GameGlobals.safezoneY);
+            posPlayerInfo =    new Vector2(GameGlobals.safezoneX, GameGlobals.safezoneY);
 
             posPlayerName = new Vector2(posPlayerInfo.X + 6, posPlayerInfo.Y + 6);
             posPlayerRank = new Vector2(posPlayerName.X, posPlayerName.Y + Font.LineSpacing);
@@ -443,7 +443,7 @@ namespace Old_Space
                 ph.ship.shotColor = GameGlobals.colorSpiceHunter.ToVector3();
                 ph.ship.playerindex = juan;
                 ph.ship.soundLaser = GameGlobals.soundLasers[8];
-                ph.ship.Speed = 0.12f;
+                ph.ship.Speed = GameGlobals.speedSpiceHunters;
                 ph.ship.shipWeaponFire = mdlLargeLaser.CrosswalkModel;
                 ph.ship.shotDamage = GameGlobals.ShotDamageSpiceHunter + GameGlobals.ShotDamageSpiceHunter * (juan / 6.0f);
                 ph.ship.HullMax = 20 * juan + 10;
@@ -477,7 +477,7 @@ namespace Old_Space
             mum.ship.shotColor = GameGlobals.colorSpiceHunter.ToVector3();
             mum.ship.playerindex = 7;
             mum.ship.soundLaser = GameGlobals.soundLasers[9];
-            mum.ship.Speed = 0.12f;
+            mum.ship.Speed = GameGlobals.speedSpiceHunters;
             mum.ship.shipWeaponFire = mdlLargeLaser.CrosswalkModel;
             mum.ship.shotDamage = GameGlobals.ShotDamageSpiceHunterMother;
             mum.ship.HullMax = 170;
@@ -516,7 +516,7 @@ namespace Old_Space
             }
 
             endGameSpice.LoadContent(content);
-            endGameSpice.Speed = 0.1f;
+            endGameSpice.Speed = GameGlobals.speedEndingSpice;
             endGameSpice.IsSpice = true;
 
             GameGlobals.elusiveSpice = new Ship(Vector3.Zero, "Models/smallbar", "Old Space Spice", particles);

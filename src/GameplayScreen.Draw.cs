@@ -46,7 +46,7 @@ namespace Old_Space
 			#region Draw factions
 			for (int i = 0; i < GameGlobals.lstFactions.Count; i++)
 			{
-				if (((GameGlobals.lstFactions[i].Position - GameGlobals.players[0].ship.Position).Length()) < 250)
+				if (((GameGlobals.lstFactions[i].Position - GameGlobals.players[0].ship.Position).Length()) < GameGlobals.ViewRadius)
 				{
 					GameGlobals.lstFactions[i].Draw(gameTime);
 
@@ -105,7 +105,7 @@ namespace Old_Space
 				#region Draw asteroids
 				for (int i = 0; i < GameGlobals.lstAsteroids.Count; i++)
 				{
-					if (((GameGlobals.lstAsteroids[i].Position - GameGlobals.players[0].ship.Position).Length()) < 250)
+					if (((GameGlobals.lstAsteroids[i].Position - GameGlobals.players[0].ship.Position).Length()) < GameGlobals.ViewRadius)
 					{
 						this.ScreenManager.GraphicsDevice.BlendState = BlendState.Opaque; //force back to false to skip player trails
 						this.ScreenManager.GraphicsDevice.DepthStencilState = DepthStencilState.Default;
@@ -149,7 +149,7 @@ namespace Old_Space
 				#region Draw spice delivery meteor
 				for (int i = 0; i < GameGlobals.lstElusiveSpice.Count; i++)
 				{
-					if (((GameGlobals.lstElusiveSpice[i].ship.Position - GameGlobals.players[0].ship.Position).Length()) < 250)
+					if (((GameGlobals.lstElusiveSpice[i].ship.Position - GameGlobals.players[0].ship.Position).Length()) < GameGlobals.ViewRadius)
 					{
 						GameGlobals.lstElusiveSpice[i].ship.Draw(gameTime);
 					}
@@ -167,7 +167,7 @@ namespace Old_Space
 				#region Draw random spice/fuel/mines
 				for (int i = 0; i < GameGlobals.lstOldSpice.Count; i++)
 				{
-					if (((GameGlobals.lstOldSpice[i].pos3D - GameGlobals.players[0].ship.Position).Length()) < 250)
+					if (((GameGlobals.lstOldSpice[i].pos3D - GameGlobals.players[0].ship.Position).Length()) < GameGlobals.ViewRadius)
 					{
 						GameGlobals.lstOldSpice[i].Draw(gameTime);
 					}
@@ -418,10 +418,10 @@ namespace Old_Space
 		{
 			string str = "";
 
-			float tmpX = GameGlobals.players[0].ship.Position.X - 128;
-			float tmpY = (-GameGlobals.players[0].ship.Position.Y) - 72;
+			float tmpX = GameGlobals.players[0].ship.Position.X - GameGlobals.safezoneX;
+			float tmpY = (-GameGlobals.players[0].ship.Position.Y) - GameGlobals.safezoneY;
 
-			int whole = (int)(tmpX / 256);
+			int whole = (int)(tmpX / highlightWidth);
 
 			switch (whole)
 			{
@@ -432,7 +432,7 @@ namespace Old_Space
 				default: { str = "?"; break; }
 			}
 
-			whole = (int)(tmpY / 192);
+			whole = (int)(tmpY / highlightHeight);
 
 			switch (whole)
 			{
@@ -472,8 +472,8 @@ namespace Old_Space
 
 			do
 			{
-				tmpResult.X = GameGlobals.randomGen.Next(xpos * 256 + 128, xpos * 256 + 128 + 256);
-				tmpResult.Y = -GameGlobals.randomGen.Next(ypos * 192 + 72, ypos * 192 + 72 + 192);
+				tmpResult.X = GameGlobals.randomGen.Next(xpos * highlightWidth + GameGlobals.safezoneX, xpos * highlightWidth + GameGlobals.safezoneX + highlightWidth);
+				tmpResult.Y = -GameGlobals.randomGen.Next(ypos * highlightHeight + GameGlobals.safezoneY, ypos * highlightHeight + GameGlobals.safezoneY + highlightHeight);
 				tmpResult.Z = -10;
 
 				tmpIndex = GameGlobals.lstAsteroids.FindIndex(delegate(Asteroid u) { return ((tmpResult - u.Position).Length() < 10); });

@@ -61,8 +61,8 @@ namespace Old_Space
                     GameGlobals.mapTargetSector = currentSector;
                     GameGlobals.maphighlightIndexX = randomsector - 1;
                     GameGlobals.maphighlightIndexY = randomsectorpositionID;
-                    GameGlobals.mapTarget.X = GameGlobals.maphighlightIndexX * highlightWidth + 128 + highlightWidth / 2;
-                    GameGlobals.mapTarget.Y = GameGlobals.maphighlightIndexY * highlightHeight + 72 + highlightHeight / 2;
+                    GameGlobals.mapTarget.X = GameGlobals.maphighlightIndexX * highlightWidth + GameGlobals.safezoneX + highlightWidth / 2;
+                    GameGlobals.mapTarget.Y = GameGlobals.maphighlightIndexY * highlightHeight + GameGlobals.safezoneY + highlightHeight / 2;
                 }
                 //Randomly chose an asteroid to use as target
                 String currentAsteroidName = GetAsteroidName(GameEnums.FactionName(GameGlobals.players[playerindex].playerFaction)[0].ToString());

@@ -36,7 +36,7 @@ namespace Old_Space
                             if (i == 0)
                             {
                                 tmpMessageAlert = new MessageAlert();
-                                tmpMessageAlert.MessageColor = new Color(GameGlobals.players[i].playerFactionColor.R, GameGlobals.players[i].playerFactionColor.G, GameGlobals.players[i].playerFactionColor.B, (byte)200);
+                                tmpMessageAlert.MessageColor = new Color(GameGlobals.players[i].playerFactionColor.R, GameGlobals.players[i].playerFactionColor.G, GameGlobals.players[i].playerFactionColor.B, (byte)GameGlobals.MessageColorAlphaStart);
                                 posTmpV = GameGlobals.players[i].ship.Position;
                                 if (GameGlobals.lstMessageAlerts.Count > 0)
                                 {
@@ -47,7 +47,7 @@ namespace Old_Space
                                 {
                                     tmpMessageAlert.MessageLocation = GameGlobals.Get2DPositionFrom3DPosition(ref posTmpV, ref GameGlobals.SASData.View, ref GameGlobals.SASData.Projection);
                                 }
-                                tmpMessageAlert.MessageShowTime = 100;
+                                tmpMessageAlert.MessageShowTime = GameGlobals.MessageShowTime;
                                 tmpMessageAlert.MessageText = "Mission Failed";
                                 tmpMessageAlert.SecondsShown = 0;
                                 GameGlobals.lstMessageAlerts.Add(tmpMessageAlert);
@@ -74,7 +74,7 @@ namespace Old_Space
                             if (i == 0)
                             {
                                 tmpMessageAlert = new MessageAlert();
-                                tmpMessageAlert.MessageColor = new Color(GameGlobals.players[i].playerFactionColor.R, GameGlobals.players[i].playerFactionColor.G, GameGlobals.players[i].playerFactionColor.B, (byte)200);
+                                tmpMessageAlert.MessageColor = new Color(GameGlobals.players[i].playerFactionColor.R, GameGlobals.players[i].playerFactionColor.G, GameGlobals.players[i].playerFactionColor.B, (byte)GameGlobals.MessageColorAlphaStart);
                                 posTmpV = GameGlobals.players[i].ship.Position;
                                 if (GameGlobals.lstMessageAlerts.Count > 0)
                                 {
@@ -85,7 +85,7 @@ namespace Old_Space
                                 {
                                     tmpMessageAlert.MessageLocation = GameGlobals.Get2DPositionFrom3DPosition(ref posTmpV, ref GameGlobals.SASData.View, ref GameGlobals.SASData.Projection);
                                 }
-                                tmpMessageAlert.MessageShowTime = 100;
+                                tmpMessageAlert.MessageShowTime = GameGlobals.MessageShowTime;
                                 tmpMessageAlert.MessageText = "Mission Failed";
                                 tmpMessageAlert.SecondsShown = 0;
                                 GameGlobals.lstMessageAlerts.Add(tmpMessageAlert);
@@ -175,8 +175,8 @@ namespace Old_Space
             if (playerindex == 0)
             {
                 GameGlobals.mapTargetSector = tmpSector;
-                GameGlobals.mapTarget.X = GameGlobals.maphighlightIndexX * highlightWidth + 128 + (highlightWidth / 2);
-                GameGlobals.mapTarget.Y = GameGlobals.maphighlightIndexY * highlightHeight + 72 + (highlightHeight / 2);
+                GameGlobals.mapTarget.X = GameGlobals.maphighlightIndexX * highlightWidth + GameGlobals.safezoneX + (highlightWidth / 2);
+                GameGlobals.mapTarget.Y = GameGlobals.maphighlightIndexY * highlightHeight + GameGlobals.safezoneY + (highlightHeight / 2);
 
                 tmpMessage = GameGlobals.randomAccepts[GameGlobals.randomGen.Next(GameGlobals.randomAccepts.Length)];
                 DialogueScreen scrMission = new DialogueScreen(npcName, GameGlobals.players[0].playerFactionColor, texLeader, GameGlobals.players[0].mission.MissionText, tmpMessage, "");
@@ -243,8 +243,8 @@ namespace Old_Space
             GameGlobals.players[0].mission.missionStatus = GameEnums.MissionStatus.InProgress;
 
             GameGlobals.mapTargetSector = tmpSector;
-            GameGlobals.mapTarget.X = GameGlobals.maphighlightIndexX * highlightWidth + 128 + (highlightWidth / 2);
-            GameGlobals.mapTarget.Y = GameGlobals.maphighlightIndexY * highlightHeight + 72 + (highlightHeight / 2);
+            GameGlobals.mapTarget.X = GameGlobals.maphighlightIndexX * highlightWidth + GameGlobals.safezoneX + (highlightWidth / 2);
+            GameGlobals.mapTarget.Y = GameGlobals.maphighlightIndexY * highlightHeight + GameGlobals.safezoneY + (highlightHeight / 2);
 
             // setup friendly ai enemy targets - to harass player
             int u;
@@ -334,8 +334,8 @@ namespace Old_Space
             GameGlobals.players[0].mission.missionStatus = GameEnums.MissionStatus.InProgress;
 
             GameGlobals.mapTargetSector = tmpSector;
-            GameGlobals.mapTarget.X = GameGlobals.maphighlightIndexX * highlightWidth + 128 + (highlightWidth / 2);
-            GameGlobals.mapTarget.Y = GameGlobals.maphighlightIndexY * highlightHeight + 72 + (highlightHeight / 2);
+            GameGlobals.mapTarget.X = GameGlobals.maphighlightIndexX * highlightWidth + GameGlobals.safezoneX + (highlightWidth / 2);
+            GameGlobals.mapTarget.Y = GameGlobals.maphighlightIndexY * highlightHeight + GameGlobals.safezoneY + (highlightHeight / 2);
 
             // setup friendly ai enemy targets - to harass player
             int u;

@@ -20,7 +20,7 @@ namespace Old_Space
             #region Cyprus
             Ship ciShip = new Ship(new Vector3(0, 0, 0), "Models/Cyprus/flinger", "", particles);
             ciShip.LoadContent(content);
-            ciShip.Speed = 0.24f;
+            ciShip.Speed = GameGlobals.speedExtremelyFast;
             ciShip.shipWeaponFire = mdlSmallLaser.CrosswalkModel;
             ciShip.shotColor = GameGlobals.colorCyprus.ToVector3();
             ciShip.shotDamage = GameGlobals.ShotDamage[0];
@@ -31,7 +31,7 @@ namespace Old_Space
 
             ciShip = new Ship(new Vector3(0, 0, 0), "Models/Cyprus/frawk", "", particles);
             ciShip.LoadContent(content);
-            ciShip.Speed = 0.22f;
+            ciShip.Speed = GameGlobals.speedSuperFast;
             ciShip.shipWeaponFire = mdlSmallLaser.CrosswalkModel;
             ciShip.shotColor = GameGlobals.colorCyprus.ToVector3();
             ciShip.shotDamage = GameGlobals.ShotDamage[1];
@@ -42,7 +42,7 @@ namespace Old_Space
 
             ciShip = new Ship(new Vector3(0, 0, 0), "Models/Cyprus/agem", "", particles);
             ciShip.LoadContent(content);
-            ciShip.Speed = 0.2f;
+            ciShip.Speed = GameGlobals.speedVeryFast;
             ciShip.shipWeaponFire = mdlSmallLaser.CrosswalkModel;
             ciShip.shotColor = GameGlobals.colorCyprus.ToVector3();
             ciShip.shotDamage = GameGlobals.ShotDamage[2];
@@ -53,7 +53,7 @@ namespace Old_Space
 
             ciShip = new Ship(new Vector3(0, 0, 0), "Models/Cyprus/melog", "", particles);
             ciShip.LoadContent(content);
-            ciShip.Speed = 0.18f;
+            ciShip.Speed = GameGlobals.speedFast;
             ciShip.shipWeaponFire = mdlMediumLaser.CrosswalkModel;
             ciShip.shotColor = GameGlobals.colorCyprus.ToVector3();
             ciShip.shotDamage = GameGlobals.ShotDamage[3];
@@ -64,7 +64,7 @@ namespace Old_Space
 
             ciShip = new Ship(new Vector3(0, 0, 0), "Models/Cyprus/nieg", "", particles);
             ciShip.LoadContent(content);
-            ciShip.Speed = 0.16f;
+            ciShip.Speed = GameGlobals.speedMediumFast;
             ciShip.shipWeaponFire = mdlMediumLaser.CrosswalkModel;
             ciShip.shotColor = GameGlobals.colorCyprus.ToVector3();
             ciShip.shotDamage = GameGlobals.ShotDamage[4];
@@ -75,7 +75,7 @@ namespace Old_Space
 
             ciShip = new Ship(new Vector3(0, 0, 0), "Models/Cyprus/agan", "", particles);
             ciShip.LoadContent(content);
-            ciShip.Speed = 0.14f;
+            ciShip.Speed = GameGlobals.speedMedium;
             ciShip.shipWeaponFire = mdlMediumLaser.CrosswalkModel;
             ciShip.shotColor = GameGlobals.colorCyprus.ToVector3();
             ciShip.shotDamage = GameGlobals.ShotDamage[5];
@@ -86,7 +86,7 @@ namespace Old_Space
 
             ciShip = new Ship(new Vector3(0, 0, 0), "Models/Cyprus/natit", "", particles);
             ciShip.LoadContent(content);
-            ciShip.Speed = 0.12f;
+            ciShip.Speed = GameGlobals.speedSlow;
             ciShip.shipWeaponFire = mdlLargeLaser.CrosswalkModel;
             ciShip.shotColor = GameGlobals.colorCyprus.ToVector3();
             ciShip.shotDamage = GameGlobals.ShotDamage[6];
@@ -97,7 +97,7 @@ namespace Old_Space
 
             ciShip = new Ship(new Vector3(0, 0, 0), "Models/Cyprus/nogardmelog", "", particles);
             ciShip.LoadContent(content);
-            ciShip.Speed = 0.1f;
+            ciShip.Speed = GameGlobals.speedVerySlow;
             ciShip.shipWeaponFire = mdlLargeLaser.CrosswalkModel;
             ciShip.shotColor = GameGlobals.colorCyprus.ToVector3();
             ciShip.shotDamage = GameGlobals.ShotDamage[7];
@@ -110,7 +110,7 @@ namespace Old_Space
             #region Denali
             Ship dShip = new Ship(new Vector3(0, 0, 0), "Models/Denali/ship_1", "", particles);
             dShip.LoadContent(content);
-            dShip.Speed = 0.24f;
+            dShip.Speed = GameGlobals.speedExtremelyFast;
             dShip.shipWeaponFire = mdlSmallLaser.CrosswalkModel;
             dShip.shotColor = GameGlobals.colorDenali.ToVector3();
             dShip.shotDamage = GameGlobals.ShotDamage[0];
@@ -121,7 +121,7 @@ namespace Old_Space
 
             dShip = new Ship(new Vector3(0, 0, 0), "Models/Denali/ship_2", "", particles);
             dShip.LoadContent(content);
-            dShip.Speed = 0.22f;
+            dShip.Speed = GameGlobals.speedSuperFast;
             dShip.shipWeaponFire = mdlSmallLaser.CrosswalkModel;
             dShip.shotColor = GameGlobals.colorDenali.ToVector3();
             dShip.shotDamage = GameGlobals.ShotDamage[1];
@@ -132,7 +132,7 @@ namespace Old_Space
 
             dShip = new Ship(new Vector3(0, 0, 0), "Models/Denali/ship_3", "", particles);
             dShip.LoadContent(content);
-            dShip.Speed = 0.2f;
+            dShip.Speed = GameGlobals.speedVeryFast;
             dShip.shipWeaponFire = mdlSmallLaser.CrosswalkModel;
             dShip.shotColor = GameGlobals.colorDenali.ToVector3();
             dShip.shotDamage = GameGlobals.ShotDamage[2];
@@ -143,7 +143,7 @@ namespace Old_Space
 
             dShip = new Ship(new Vector3(0, 0, 0), "Models/Denali/ship_4", "", particles);
             dShip.LoadContent(content);
-            dShip.Speed = 0.18f;
+            dShip.Speed = GameGlobals.speedFast;
             dShip.shipWeaponFire = mdlMediumLaser.CrosswalkModel;
             dShip.shotColor = GameGlobals.colorDenali.ToVector3();
             dShip.shotDamage = GameGlobals.ShotDamage[3];
@@ -154,7 +154,7 @@ namespace Old_Space
 
             dShip = new Ship(new Vector3(0, 0, 0), "Models/Denali/ship_5", "", particles);
             dShip.LoadContent(content);
-            dShip.Speed = 0.16f;
+            dShip.Speed = GameGlobals.speedMediumFast;
             dShip.shipWeaponFire = mdlMediumLaser.CrosswalkModel;
             dShip.shotColor = GameGlobals.colorDenali.ToVector3();
             dShip.shotDamage = GameGlobals.ShotDamage[4];
@@ -165,7 +165,7 @@ namespace Old_Space
 
             dShip = new Ship(new Vector3(0, 0, 0), "Models/Denali/ship_6", "", particles);
             dShip.LoadContent(content);
-            dShip.Speed = 0.14f;
+            dShip.Speed = GameGlobals.speedMedium;
             dShip.shipWeaponFire = mdlMediumLaser.CrosswalkModel;
             dShip.shotColor = GameGlobals.colorDenali.ToVector3();
             dShip.shotDamage = GameGlobals.ShotDamage[5];
@@ -176,7 +176,7 @@ namespace Old_Space
 
             dShip = new Ship(new Vector3(0, 0, 0), "Models/Denali/ship_7", "", particles);
             dShip.LoadContent(content);
-            dShip.Speed = 0.12f;
+            dShip.Speed = GameGlobals.speedSlow;
             dShip.shipWeaponFire = mdlLargeLaser.CrosswalkModel;
             dShip.shotColor = GameGlobals.colorDenali.ToVector3();
             dShip.shotDamage = GameGlobals.ShotDamage[6];
@@ -187,7 +187,7 @@ namespace Old_Space
 
             dShip = new Ship(new Vector3(0, 0, 0), "Models/Denali/ship_8", "", particles);
             dShip.LoadContent(content);
-            dShip.Speed = 0.1f;
+            dShip.Speed = GameGlobals.speedVerySlow;
             dShip.shipWeaponFire = mdlLargeLaser.CrosswalkModel;
             dShip.shotColor = GameGlobals.colorDenali.ToVector3();
             dShip.shotDamage = GameGlobals.ShotDamage[7];
@@ -200,7 +200,7 @@ namespace Old_Space
             #region Fiji
             Ship fShip = new Ship(new Vector3(0, 0, 0), "Models/Fiji/ship_1", "", particles);
             fShip.LoadContent(content);
-            fShip.Speed = 0.24f;
+            fShip.Speed = GameGlobals.speedExtremelyFast;
             fShip.shipWeaponFire = mdlSmallLaser.CrosswalkModel;
             fShip.shotColor = GameGlobals.colorFiji.ToVector3();
             fShip.shotDamage = GameGlobals.ShotDamage[0];
@@ -211,7 +211,7 @@ namespace Old_Space
 
             fShip = new Ship(new Vector3(0, 0, 0), "Models/Fiji/ship_2", "", particles);
             fShip.LoadContent(content);
-            fShip.Speed = 0.22f;
+            fShip.Speed = GameGlobals.speedSuperFast;
             fShip.shipWeaponFire = mdlSmallLaser.CrosswalkModel;
             fShip.shotColor = GameGlobals.colorFiji.ToVector3();
             fShip.shotDamage = GameGlobals.ShotDamage[1];
@@ -222,7 +222,7 @@ namespace Old_Space
 
             fShip = new Ship(new Vector3(0, 0, 0), "Models/Fiji/ship_3", "", particles);
             fShip.LoadContent(content);
-            fShip.Speed = 0.2f;
+            fShip.Speed = GameGlobals.speedVeryFast;
             fShip.shipWeaponFire = mdlSmallLaser.CrosswalkModel;
             fShip.shotColor = GameGlobals.colorFiji.ToVector3();
             fShip.shotDamage = GameGlobals.ShotDamage[2];
@@ -233,7 +233,7 @@ namespace Old_Space
 
             fShip = new Ship(new Vector3(0, 0, 0), "Models/Fiji/ship_4", "", particles);
             fShip.LoadContent(content);
-            fShip.Speed = 0.18f;
+            fShip.Speed = GameGlobals.speedFast;
             fShip.shipWeaponFire = mdlMediumLaser.CrosswalkModel;
             fShip.shotColor = GameGlobals.colorFiji.ToVector3();
             fShip.shotDamage = GameGlobals.ShotDamage[3];
@@ -244,7 +244,7 @@ namespace Old_Space
 
             fShip = new Ship(new Vector3(0, 0, 0), "Models/Fiji/ship_5", "", particles);
             fShip.LoadContent(content);
-            fShip.Speed = 0.16f;
+            fShip.Speed = GameGlobals.speedMediumFast;
             fShip.shipWeaponFire = mdlMediumLaser.CrosswalkModel;
             fShip.shotColor = GameGlobals.colorFiji.ToVector3();
             fShip.shotDamage = GameGlobals.ShotDamage[4];
@@ -255,7 +255,7 @@ namespace Old_Space
 
             fShip = new Ship(new Vector3(0, 0, 0), "Models/Fiji/ship_6", "", particles);
             fShip.LoadContent(content);
-            fShip.Speed = 0.14f;
+            fShip.Speed = GameGlobals.speedMedium;
             fShip.shipWeaponFire = mdlMediumLaser.CrosswalkModel;
             fShip.shotColor = GameGlobals.colorFiji.ToVector3();
             fShip.shotDamage = GameGlobals.ShotDamage[5];
@@ -266,7 +266,7 @@ namespace Old_Space
 
             fShip = new Ship(new Vector3(0, 0, 0), "Models/Fiji/ship_7", "", particles);
             fShip.LoadContent(content);
-            fShip.Speed = 0.12f;
+            fShip.Speed = GameGlobals.speedSlow;
             fShip.shipWeaponFire = mdlLargeLaser.CrosswalkModel;
             fShip.shotColor = GameGlobals.colorFiji.ToVector3();
             fShip.shotDamage = GameGlobals.ShotDamage[6];
@@ -277,7 +277,7 @@ namespace Old_Space
 
             fShip = new Ship(new Vector3(0, 0, 0), "Models/Fiji/ship_8", "", particles);
             fShip.LoadContent(content);
-            fShip.Speed = 0.1f;
+            fShip.Speed = GameGlobals.speedVerySlow;
             fShip.shipWeaponFire = mdlLargeLaser.CrosswalkModel;
             fShip.shotColor = GameGlobals.colorFiji.ToVector3();
             fShip.shotDamage = GameGlobals.ShotDamage[7];
@@ -290,7 +290,7 @@ namespace Old_Space
             #region Matterhorn
             Ship mShip = new Ship(new Vector3(0, 0, 0), "Models/Matterhorn/ship_1", "", particles);
             mShip.LoadContent(content);
-            mShip.Speed = 0.24f;
+            mShip.Speed = GameGlobals.speedExtremelyFast;
             mShip.shipWeaponFire = mdlSmallLaser.CrosswalkModel;
             mShip.shotColor = GameGlobals.colorMatterhorn.ToVector3();
             mShip.shotDamage = GameGlobals.ShotDamage[0];
@@ -301,7 +301,7 @@ namespace Old_Space
 
             mShip = new Ship(new Vector3(0, 0, 0), "Models/Matterhorn/ship_2", "", particles);
             mShip.LoadContent(content);
-            mShip.Speed = 0.22f;
+            mShip.Speed = GameGlobals.speedSuperFast;
             mShip.shipWeaponFire = mdlSmallLaser.CrosswalkModel;
             mShip.shotColor = GameGlobals.colorMatterhorn.ToVector3();
             mShip.shotDamage = GameGlobals.ShotDamage[1];
@@ -312,7 +312,7 @@ namespace Old_Space
 
             mShip = new Ship(new Vector3(0, 0, 0), "Models/Matterhorn/ship_3", "", particles);
             mShip.LoadContent(content);
-            mShip.Speed = 0.2f;
+            mShip.Speed = GameGlobals.speedVeryFast;
             mShip.shipWeaponFire = mdlSmallLaser.CrosswalkModel;
             mShip.shotColor = GameGlobals.colorMatterhorn.ToVector3();
             mShip.shotDamage = GameGlobals.ShotDamage[2];
@@ -323,7 +323,7 @@ namespace Old_Space
 
             mShip = new Ship(new Vector3(0, 0, 0), "Models/Matterhorn/ship_4", "", particles);
             mShip.LoadContent(content);
-            mShip.Speed = 0.18f;
+            mShip.Speed = GameGlobals.speedFast;
             mShip.shipWeaponFire = mdlMediumLaser.CrosswalkModel;
             mShip.shotColor = GameGlobals.colorMatterhorn.ToVector3();
             mShip.shotDamage = GameGlobals.ShotDamage[3];
@@ -334,7 +334,7 @@ namespace Old_Space
 
             mShip = new Ship(new Vector3(0, 0, 0), "Models/Matterhorn/ship_5", "", particles);
             mShip.LoadContent(content);
-            mShip.Speed = 0.16f;
+            mShip.Speed = GameGlobals.speedMediumFast;
             mShip.shipWeaponFire = mdlMediumLaser.CrosswalkModel;
             mShip.shotColor = GameGlobals.colorMatterhorn.ToVector3();
             mShip.shotDamage = GameGlobals.ShotDamage[4];
@@ -345,7 +345,7 @@ namespace Old_Space
 
             mShip = new Ship(new Vector3(0, 0, 0), "Models/Matterhorn/ship_6", "", particles);
             mShip.LoadContent(content);
-            mShip.Speed = 0.14f;
+            mShip.Speed = GameGlobals.speedMedium;
             mShip.shipWeaponFire = mdlMediumLaser.CrosswalkModel;
             mShip.shotColor = GameGlobals.colorMatterhorn.ToVector3();
             mShip.shotDamage = GameGlobals.ShotDamage[5];
@@ -356,7 +356,7 @@ namespace Old_Space
 
             mShip = new Ship(new Vector3(0, 0, 0), "Models/Matterhorn/ship_7", "", particles);
             mShip.LoadContent(content);
-            mShip.Speed = 0.12f;
+            mShip.Speed = GameGlobals.speedSlow;
             mShip.shipWeaponFire = mdlLargeLaser.CrosswalkModel;
             mShip.shotColor = GameGlobals.colorMatterhorn.ToVector3();
             mShip.shotDamage = GameGlobals.ShotDamage[6];
@@ -367,7 +367,7 @@ namespace Old_Space
 
             mShip = new Ship(new Vector3(0, 0, 0), "Models/Matterhorn/ship_8", "", particles);
             mShip.LoadContent(content);
-            mShip.Speed = 0.1f;
+            mShip.Speed = GameGlobals.speedVerySlow;
             mShip.shipWeaponFire = mdlLargeLaser.CrosswalkModel;
             mShip.shotColor = GameGlobals.colorMatterhorn.ToVector3();
             mShip.shotDamage = GameGlobals.ShotDamage[7];

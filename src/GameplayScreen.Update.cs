@@ -222,7 +222,7 @@ namespace Old_Space
                             if (ii == 0)
                             {
                                 tmpMessageAlert = new MessageAlert();
-                                tmpMessageAlert.MessageColor = new Color(GameGlobals.players[ii].playerFactionColor.R, GameGlobals.players[ii].playerFactionColor.G, GameGlobals.players[ii].playerFactionColor.B, (byte)200);
+                                tmpMessageAlert.MessageColor = new Color(GameGlobals.players[ii].playerFactionColor.R, GameGlobals.players[ii].playerFactionColor.G, GameGlobals.players[ii].playerFactionColor.B, (byte)GameGlobals.MessageColorAlphaStart);
                                 posTmpV = GameGlobals.players[ii].ship.Position;
 
                                 if (GameGlobals.lstMessageAlerts.Count > 0)
@@ -234,7 +234,7 @@ namespace Old_Space
                                 {
                                     tmpMessageAlert.MessageLocation = GameGlobals.Get2DPositionFrom3DPosition(ref posTmpV, ref GameGlobals.SASData.View, ref GameGlobals.SASData.Projection);
                                 }
-                                tmpMessageAlert.MessageShowTime = 100;
+                                tmpMessageAlert.MessageShowTime = GameGlobals.MessageShowTime;
                                 tmpMessageAlert.MessageText = "Completed Mission " + GameGlobals.CompletedMissionXP.ToString() + " XP";
                                 tmpMessageAlert.SecondsShown = 0;
                                 GameGlobals.lstMessageAlerts.Add(tmpMessageAlert);
@@ -491,7 +491,7 @@ namespace Old_Space
                         }
                         else if (GameGlobals.players[ii].mission.missionGoal == MissionGoal.HeadToMakeoutNebula)
                         {
-                            tmpVector = GameGlobals.players[ii].ship.Position - GameGlobals.lstFactions[4].Position;
+                            tmpVector = GameGlobals.players[ii].ship.Position - GameGlobals.lstFactions[(int)FactionType.Nebula].Position;
 
                             if (tmpVector.Length() < 10)
                             {
@@ -606,26 +606,26 @@ namespace Old_Space
                                 {
                                     GameGlobals.lstOldSpice.RemoveAt(tmpOldSpiceIndex);
                                     GameGlobals.players[ii].mission.SpiceCollected++;
-                                    GameGlobals.players[ii].XP += 2;
+                                    GameGlobals.players[ii].XP += GameGlobals.SpiceXP;
 
                                     if (ii == 0)
                                     {
                                         MusicManager.Play(GameGlobals.soundUIWhistleNavigate);
 
                                         tmpMessageAlert = new MessageAlert();
-                                        tmpMessageAlert.MessageColor = new Color(GameGlobals.players[ii].playerFactionColor.R, GameGlobals.players[ii].playerFactionColor.G, GameGlobals.players[ii].playerFactionColor.B, (byte)200);
+                                        tmpMessageAlert.MessageColor = new Color(GameGlobals.players[ii].playerFactionColor.R, GameGlobals.players[ii].playerFactionColor.G, GameGlobals.players[ii].playerFactionColor.B, (byte)GameGlobals.MessageColorAlphaStart);
                                         posTmpV = GameGlobals.players[ii].ship.Position;
                                         tmpMessageAlert.MessageLocation = GameGlobals.Get2DPositionFrom3DPosition(ref posTmpV, ref GameGlobals.SASData.View, ref GameGlobals.SASData.Projection);
-                                        tmpMessageAlert.MessageShowTime = 100;
+                                        tmpMessageAlert.MessageShowTime = GameGlobals.MessageShowTime;
 
                                         if (GameGlobals.players[ii].mission.missionGoal == MissionGoal.DestroyChokePoint)
                                         {
-                                            tmpMessageAlert.MessageText = 2 + " XP  "
+                                            tmpMessageAlert.MessageText = GameGlobals.SpiceXP + " XP  "
                                                                                 + GameGlobals.players[ii].mission.SpiceCollected + "/" + GameGlobals.players[ii].mission.SpiceQuantity + " spice";
                                         }
                                         else
                                         {
-                                            tmpMessageAlert.MessageText = 2 + " XP  ";
+                                            tmpMessageAlert.MessageText = GameGlobals.SpiceXP + " XP  ";
                                         }
                                         tmpMessageAlert.SecondsShown = 0;
                                         GameGlobals.lstMessageAlerts.Add(tmpMessageAlert);
@@ -653,10 +653,10 @@ namespace Old_Space
                                 GameGlobals.players[ii].XP += GameGlobals.ElusiveSpiceCaptureXP;
 
                                 tmpMessageAlert = new MessageAlert();
-                                tmpMessageAlert.MessageColor = new Color(GameGlobals.players[ii].playerFactionColor.R, GameGlobals.players[ii].playerFactionColor.G, GameGlobals.players[ii].playerFactionColor.B, (byte)200);
+                                tmpMessageAlert.MessageColor = new Color(GameGlobals.players[ii].playerFactionColor.R, GameGlobals.players[ii].playerFactionColor.G, GameGlobals.players[ii].playerFactionColor.B, (byte)GameGlobals.MessageColorAlphaStart);
                                 posTmpV = GameGlobals.players[ii].ship.Position;
                                 tmpMessageAlert.MessageLocation = GameGlobals.Get2DPositionFrom3DPosition(ref posTmpV, ref GameGlobals.SASData.View, ref GameGlobals.SASData.Projection);
-                                tmpMessageAlert.MessageShowTime = 100;
+                                tmpMessageAlert.MessageShowTime = GameGlobals.MessageShowTime;
                                 tmpMessageAlert.MessageText = "Capture Elusive Spice " + GameGlobals.ElusiveSpiceCaptureXP.ToString() + " XP  ";
                                 tmpMessageAlert.SecondsShown = 0;
                                 GameGlobals.lstMessageAlerts.Add(tmpMessageAlert);
@@ -666,7 +666,7 @@ namespace Old_Space
                                 {
                                     tmpVector = GameGlobals.players[ii].ship.Position - GameGlobals.players[0].ship.Position;
 
-                                    if (!(tmpVector.Length() < 250))
+                                    if (!(tmpVector.Length() < GameGlobals.ViewRadius))
                                     {
                                         continue;
                                     }
@@ -850,7 +850,7 @@ namespace Old_Space
                                             if (tmpOldSpiceIndex != -1)
                                             {
                                                 GameGlobals.lstOldSpice.RemoveAt(tmpOldSpiceIndex);
-                                                GameGlobals.spicehunters[i].XP += 2;
+                                                GameGlobals.spicehunters[i].XP += GameGlobals.SpiceXP;
                                                 tmpVector = GameGlobals.spicehunters[i].ship.Position - GameGlobals.players[0].ship.Position;
                                                 if (tmpVector.Length() < 110)
                                                 {

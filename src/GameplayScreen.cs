@@ -27,7 +27,7 @@ namespace Old_Space
 
         ParticleManager particles;
 
-        Vector3 cameraPosition = new Vector3(0, 0, 300);
+        Vector3 cameraPosition = new Vector3(0, 0, GameGlobals.CameraHeight);
         Vector3 Position = Vector3.Zero;
         Vector3 Interest = Vector3.Zero;
         Vector3 tmpCamera = Vector3.Zero;
@@ -46,8 +46,8 @@ namespace Old_Space
         List<Ship> lstTempElusiveSpice = new List<Ship>();
         string EndingCredits = "";
 
-        int highlightWidth = 256;
-        int highlightHeight = 192;
+        int highlightWidth = GameGlobals.maphighlightWidth;
+        int highlightHeight = GameGlobals.maphighlightHeight;
 
         List<MessageText> lstMessages = new List<MessageText>();
         int TimeBetweenMessages = 4;
@@ -69,8 +69,8 @@ namespace Old_Space
         Vector3 posTmpV = Vector3.Zero;
         Vector2 posTargetReticule = Vector2.Zero;
         Vector2 posTmp = Vector2.Zero;
-        Vector2 posSector = new Vector2(640, 94);
-        Vector2 posTimeScore = new Vector2(640, 72);
+        Vector2 posSector = new Vector2(GameGlobals.iScreenCenterX, 94);
+        Vector2 posTimeScore = new Vector2(GameGlobals.iScreenCenterX, GameGlobals.safezoneY);
         Vector2 posYButtonText = Vector2.Zero;
         Vector2 posAButtonText = Vector2.Zero;
 

@@ -241,7 +241,7 @@ namespace Old_Space
                 // the bottom; on a 720-high viewport with 20 px line spacing that gives Y 628.
                 Vector2 textPosition = (viewportSize - textSize) / 2;
 
-                textPosition.Y = viewport.Height - 72 - font.LineSpacing;
+                textPosition.Y = viewport.Height - GameGlobals.safezoneY - font.LineSpacing;
 
                 // The spinner sits half a frame (40 px) to the right of the text's end and 40 px
                 // above the text's top.

@@ -68,8 +68,8 @@ namespace Old_Space
         /// This is the size of one grid cell. The map is four cells wide (1024 px) and three cells
         /// high (576 px), and HandleInput and GetSector depend on these sizes.
         /// </summary>
-        int highlightWidth = 256;
-        int highlightHeight = 192;
+        int highlightWidth = GameGlobals.maphighlightWidth;
+        int highlightHeight = GameGlobals.maphighlightHeight;
 
 
         public MainMapScreen()
@@ -102,13 +102,13 @@ namespace Old_Space
             // Each base is centred in a corner cell. For the 160x150 base, Cyprus sits at (0,0): X
             // = 128 + 128 - 80 = 176 and Y = 72 + 96 - 75 = 93. Matterhorn adds two cell heights,
             // Fiji adds three cell widths, and Denali adds both.
-            posCyprus = new Vector2(128 + (highlightWidth / 2) - (texFactionBase.Width / 2), 72 + (highlightHeight / 2) - (texFactionBase.Height / 2));
+            posCyprus = new Vector2(GameGlobals.safezoneX + (highlightWidth / 2) - (texFactionBase.Width / 2), GameGlobals.safezoneY + (highlightHeight / 2) - (texFactionBase.Height / 2));
             posCyprusText = new Vector2(posCyprus.X + (texFactionBase.Width / 2), posCyprus.Y - 12);
-            posMatterhorn = new Vector2(128 + (highlightWidth / 2) - (texFactionBase.Width / 2), 72 + (highlightHeight / 2) - (texFactionBase.Height / 2) + (highlightHeight * 2));
+            posMatterhorn = new Vector2(GameGlobals.safezoneX + (highlightWidth / 2) - (texFactionBase.Width / 2), GameGlobals.safezoneY + (highlightHeight / 2) - (texFactionBase.Height / 2) + (highlightHeight * 2));
             posMatterhornText = new Vector2(posMatterhorn.X + (texFactionBase.Width / 2), posMatterhorn.Y - 12);
-            posFiji = new Vector2(128 + (highlightWidth / 2) - (texFactionBase.Width / 2) + (highlightWidth * 3), 72 + (highlightHeight / 2) - (texFactionBase.Height / 2));
+            posFiji = new Vector2(GameGlobals.safezoneX + (highlightWidth / 2) - (texFactionBase.Width / 2) + (highlightWidth * 3), GameGlobals.safezoneY + (highlightHeight / 2) - (texFactionBase.Height / 2));
             posFijiText = new Vector2(posFiji.X + (texFactionBase.Width / 2), posFiji.Y - 12);
-            posDenali = new Vector2(128 + (highlightWidth / 2) - (texFactionBase.Width / 2) + (highlightWidth * 3), 72 + (highlightHeight / 2) - (texFactionBase.Height / 2) + (highlightHeight * 2));
+            posDenali = new Vector2(GameGlobals.safezoneX + (highlightWidth / 2) - (texFactionBase.Width / 2) + (highlightWidth * 3), GameGlobals.safezoneY + (highlightHeight / 2) - (texFactionBase.Height / 2) + (highlightHeight * 2));
             posDenaliText = new Vector2(posDenali.X + (texFactionBase.Width / 2), posDenali.Y - 12);
 
             rectAButton = new Rectangle(0,0,30,30);
@@ -127,7 +127,7 @@ namespace Old_Space
             posMainMap = new Vector2(126, 70);
             // The highlight is rebuilt from the stored indices. For example, indices (2,1) give
             // (640,264).
-            posMapHighlight = new Vector2(GameGlobals.maphighlightIndexX * highlightWidth + 128, GameGlobals.maphighlightIndexY * highlightHeight + 72);
+            posMapHighlight = new Vector2(GameGlobals.maphighlightIndexX * highlightWidth + GameGlobals.safezoneX, GameGlobals.maphighlightIndexY * highlightHeight + GameGlobals.safezoneY);
             rectAsteroid = new Rectangle(0, 0, 8, 8);
             rectPlayers = new Rectangle(0, 0, 10, 10);
             posText = Vector2.Zero;
@@ -153,7 +153,7 @@ namespace Old_Space
                 // 2 lands on row 0.
                 if (GameGlobals.maphighlightIndexY < 0)
                     GameGlobals.maphighlightIndexY = 2;
-                posMapHighlight.Y = GameGlobals.maphighlightIndexY * highlightHeight + 72;
+                posMapHighlight.Y = GameGlobals.maphighlightIndexY * highlightHeight + GameGlobals.safezoneY;
             }
             else if ((input.CurrentKeyboardStates[(int)PlayerIndex.One].IsKeyUp(Keys.Down) && input.LastKeyboardStates[(int)PlayerIndex.One].IsKeyDown(Keys.Down)) ||
                 ((input.CurrentGamePadStates[(int)GameGlobals.controllingPlayer].ThumbSticks.Left.Y < 0 && input.LastGamePadStates[(int)GameGlobals.controllingPlayer].ThumbSticks.Left.Y == 0)) ||
@@ -162,7 +162,7 @@ namespace Old_Space
                 GameGlobals.maphighlightIndexY += 1;
                 if (GameGlobals.maphighlightIndexY > 2)
                     GameGlobals.maphighlightIndexY = 0;
-                posMapHighlight.Y = GameGlobals.maphighlightIndexY * highlightHeight + 72;
+                posMapHighlight.Y = GameGlobals.maphighlightIndexY * highlightHeight + GameGlobals.safezoneY;
             }
             else if ((input.CurrentKeyboardStates[(int)PlayerIndex.One].IsKeyUp(Keys.Left) && input.LastKeyboardStates[(int)PlayerIndex.One].IsKeyDown(Keys.Left)) ||
                 ((input.CurrentGamePadStates[(int)GameGlobals.controllingPlayer].ThumbSticks.Left.X < 0 && input.LastGamePadStates[(int)GameGlobals.controllingPlayer].ThumbSticks.Left.X == 0)) ||
@@ -172,7 +172,7 @@ namespace Old_Space
                 // Columns wrap the same way across 0 to 3.
                 if (GameGlobals.maphighlightIndexX < 0)
                     GameGlobals.maphighlightIndexX = 3;
-                posMapHighlight.X = GameGlobals.maphighlightIndexX * highlightWidth + 128;
+                posMapHighlight.X = GameGlobals.maphighlightIndexX * highlightWidth + GameGlobals.safezoneX;
             }
             else if ((input.CurrentKeyboardStates[(int)PlayerIndex.One].IsKeyUp(Keys.Right) && input.LastKeyboardStates[(int)PlayerIndex.One].IsKeyDown(Keys.Right)) ||
                 ((input.CurrentGamePadStates[(int)GameGlobals.controllingPlayer].ThumbSticks.Left.X > 0 && input.LastGamePadStates[(int)GameGlobals.controllingPlayer].ThumbSticks.Left.X == 0)) ||
@@ -181,7 +181,7 @@ namespace Old_Space
                 GameGlobals.maphighlightIndexX += 1;
                 if (GameGlobals.maphighlightIndexX > 3)
                     GameGlobals.maphighlightIndexX = 0;
-                posMapHighlight.X = GameGlobals.maphighlightIndexX * highlightWidth + 128;
+                posMapHighlight.X = GameGlobals.maphighlightIndexX * highlightWidth + GameGlobals.safezoneX;
             }
 
             // Select Map Location
@@ -190,8 +190,8 @@ namespace Old_Space
             {
                 // The target becomes the centre of the highlighted cell. Indices (2,1) give
                 // (768,360).
-                GameGlobals.mapTarget.X = GameGlobals.maphighlightIndexX * highlightWidth + 128 + highlightWidth/2;
-                GameGlobals.mapTarget.Y = GameGlobals.maphighlightIndexY * highlightHeight + 72 + highlightHeight/2;
+                GameGlobals.mapTarget.X = GameGlobals.maphighlightIndexX * highlightWidth + GameGlobals.safezoneX + highlightWidth/2;
+                GameGlobals.mapTarget.Y = GameGlobals.maphighlightIndexY * highlightHeight + GameGlobals.safezoneY + highlightHeight/2;
                 rectTarget.X = (int)GameGlobals.mapTarget.X - 10;
                 rectTarget.Y = (int)GameGlobals.mapTarget.Y - 10;
                 posTargetText = new Vector2(rectTarget.X + 10, rectTarget.Y + rectTarget.Height + 6);
@@ -210,8 +210,7 @@ namespace Old_Space
 
         /// <summary>
         /// Turns mapTarget into a label made of a column digit from 1 to 4 and a row letter from A
-        /// to C. Any other result becomes "?". The literals 256 and 192 repeat the cell size, so
-        /// they must change together with highlightWidth and highlightHeight.
+        /// to C. Any other result becomes "?".
         /// </summary>
         string GetSector()
         {
@@ -219,7 +218,7 @@ namespace Old_Space
 
             // The 128 map offset is removed before dividing. For X = 768: (768 - 128) / 256 = 2.5,
             // which truncates to 2 and gives "3".
-            int xSec = (int)((GameGlobals.mapTarget.X - 128) / 256);
+            int xSec = (int)((GameGlobals.mapTarget.X - GameGlobals.safezoneX) / highlightWidth);
 
             switch (xSec)
             {
@@ -241,7 +240,7 @@ namespace Old_Space
             }
             // No 72 offset is removed here. For the cell centres used by HandleInput this still
             // gives the right row: 168 / 192 truncates to 0, 360 / 192 to 1 and 552 / 192 to 2.
-            int ySec = (int)(GameGlobals.mapTarget.Y / 192);
+            int ySec = (int)(GameGlobals.mapTarget.Y / highlightHeight);
 
             switch (ySec)
             {

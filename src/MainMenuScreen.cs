@@ -489,7 +489,7 @@ namespace Old_Space
         {
             #region poll for device
             //Poll for the controlling gamepad
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < InputState.MaxInputs; i++)
             {
                 if (input.CurrentGamePadStates[i].IsConnected &&
                     ((input.CurrentGamePadStates[i].IsButtonDown(Buttons.A) &&

@@ -52,8 +52,8 @@ namespace Old_Space
         /// position is reset from this default at the start of each Draw, so the slide offsets
         /// never pile up from frame to frame.
         /// </summary>
-        Vector2 positionTransitionDefault = new Vector2(640, 368);
-        Vector2 position = new Vector2(640, 368);
+        Vector2 positionTransitionDefault = new Vector2(GameGlobals.iScreenCenterX, 368);
+        Vector2 position = new Vector2(GameGlobals.iScreenCenterX, 368);
 
         SpriteFont menuTitleFont;
 
@@ -233,7 +233,7 @@ namespace Old_Space
 
 
             // The title is centred half a line plus 4 pixels above the first button's top.
-            Vector2 positionTitle = new Vector2(640,
+            Vector2 positionTitle = new Vector2(GameGlobals.iScreenCenterX,
                 (rect.Y - menuTitleFont.LineSpacing / 2 - 4));
 
             // The title slides farther than the buttons (512 against 256 in, 640 against 512 out),

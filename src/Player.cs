@@ -38,8 +38,8 @@ namespace Old_Space
             get { return xp; }
             set
             {
-                tmpXP1 = xp / 1000;
-                tmpXP2 = value / 1000;
+                tmpXP1 = xp / GameGlobals.LevelAdvancementXP;
+                tmpXP2 = value / GameGlobals.LevelAdvancementXP;
 
                 xp = value;
                 if (tmpXP2 > tmpXP1) IncreaseStat = true;

@@ -476,11 +476,11 @@ namespace Old_Space
                         {
                             tmpMessageAlert = new MessageAlert();
                             tmpMessageAlert.MessageColor = new Color(GameGlobals.players[playerindex].playerFactionColor.R,
-                                GameGlobals.players[playerindex].playerFactionColor.G, GameGlobals.players[playerindex].playerFactionColor.B, (byte)200);
+                                GameGlobals.players[playerindex].playerFactionColor.G, GameGlobals.players[playerindex].playerFactionColor.B, (byte)GameGlobals.MessageColorAlphaStart);
                             posTmp = base.Position;
                             tmpMessageAlert.MessageLocation = GameGlobals.Get2DPositionFrom3DPosition(ref posTmp,
                                 ref GameGlobals.SASData.View, ref GameGlobals.SASData.Projection);
-                            tmpMessageAlert.MessageShowTime = 100;
+                            tmpMessageAlert.MessageShowTime = GameGlobals.MessageShowTime;
                             tmpMessageAlert.MessageText = s;
                             tmpMessageAlert.SecondsShown = 0;
                             GameGlobals.lstMessageAlerts.Add(tmpMessageAlert);

@@ -58,7 +58,7 @@ namespace Old_Space
         /// The 5 in this text matches the per-point step in the cap formula 5 + Smarts * 5 used by
         /// HandleInput and Draw.
         /// </summary>
-        string strSmartsDesc = "[xp bonus. each point raises\nthe stat cap by " + 5 + "]";
+        string strSmartsDesc = "[xp bonus. each point raises\nthe stat cap by " + GameGlobals.statCap + "]";
         
         Vector2 posManeuvering;
         Vector2 posManeuveringPoint;
@@ -146,7 +146,7 @@ namespace Old_Space
 
             // Centres the window on the point (640, 360); for example, a 600 by 400 texture lands
             // at (340, 160).
-            posWindow = new Vector2((640 - texStatWindow.Width / 2), (360 - texStatWindow.Height / 2));
+            posWindow = new Vector2((GameGlobals.iScreenCenterX - texStatWindow.Width / 2), (360 - texStatWindow.Height / 2));
 
             // The A icon is 20 by 20, sitting 25 px in from the window's left edge and 50 px above
             // its bottom edge; its label starts 4 px to the right of the icon.
@@ -186,9 +186,9 @@ namespace Old_Space
 
             // The title lines share the window's horizontal centre of 640 and sit 34 and 64 px
             // below the window top.
-            posStatTitle = new Vector2(640, posWindow.Y + 34);
-            posStatCapInfo = new Vector2(640, posStatTitle.Y + 30);
-            posStatCapDesc = new Vector2(640, posAText.Y - 50);
+            posStatTitle = new Vector2(GameGlobals.iScreenCenterX, posWindow.Y + 34);
+            posStatCapInfo = new Vector2(GameGlobals.iScreenCenterX, posStatTitle.Y + 30);
+            posStatCapDesc = new Vector2(GameGlobals.iScreenCenterX, posAText.Y - 50);
         }
 
 
@@ -241,7 +241,7 @@ namespace Old_Space
                     // refused and MadeChoice stays false.
                     if (statIndex != 0)
                     {
-                        if (arrStats[statIndex] != 5 + (arrStats[0] * 5))
+                        if (arrStats[statIndex] != GameGlobals.statCap + (arrStats[0] * GameGlobals.statCap))
                         {
                             arrStats[statIndex]++;
                             MadeChoice = true;
@@ -316,7 +316,7 @@ namespace Old_Space
             GameGlobals.DrawCenteredText(spriteBatch, fontTitle, "New SMART Stat Point", posStatTitle, factionColor);
             // The cap is recomputed from the working Smarts value, so a pending Smarts point
             // raises it at once: Smarts 2 shows 15, and a pending third point shows 20.
-            int statCap = 5 + (arrStats[0] * 5);
+            int statCap = GameGlobals.statCap + (arrStats[0] * GameGlobals.statCap);
             GameGlobals.DrawCenteredText(spriteBatch, fontSmall, "Stat Cap: " + (statCap), posStatCapInfo, factionColor);
 
             spriteBatch.DrawString(fontSmall, strSmarts, posSmarts, factionColor);

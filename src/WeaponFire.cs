@@ -361,10 +361,10 @@ namespace Old_Space
 								tmpMessageAlert = new MessageAlert();
 								tmpMessageAlert.MessageColor = new Color(GameGlobals.players[playerindex].playerFactionColor.R,
 																		  GameGlobals.players[playerindex].playerFactionColor.G,
-																		  GameGlobals.players[playerindex].playerFactionColor.B, (byte)200);
+																		  GameGlobals.players[playerindex].playerFactionColor.B, (byte)GameGlobals.MessageColorAlphaStart);
 								posTmp = GameGlobals.players[playerindex].ship.Position;
 								tmpMessageAlert.MessageLocation = GameGlobals.Get2DPositionFrom3DPosition(ref posTmp, ref GameGlobals.SASData.View, ref GameGlobals.SASData.Projection);
-								tmpMessageAlert.MessageShowTime = 100;
+								tmpMessageAlert.MessageShowTime = GameGlobals.MessageShowTime;
 								tmpMessageAlert.MessageText = strXPMessage;
 								tmpMessageAlert.SecondsShown = 0;
 								GameGlobals.lstMessageAlerts.Add(tmpMessageAlert);
@@ -454,10 +454,10 @@ namespace Old_Space
 											tmpMessageAlert = new MessageAlert();
 											tmpMessageAlert.MessageColor = new Color(GameGlobals.players[playertargetindex].playerFactionColor.R,
 																					  GameGlobals.players[playertargetindex].playerFactionColor.G,
-																					  GameGlobals.players[playertargetindex].playerFactionColor.B, (byte)200);
+																					  GameGlobals.players[playertargetindex].playerFactionColor.B, (byte)GameGlobals.MessageColorAlphaStart);
 											posTmp = GameGlobals.players[playertargetindex].ship.Position;
 											tmpMessageAlert.MessageLocation = GameGlobals.Get2DPositionFrom3DPosition(ref posTmp, ref GameGlobals.SASData.View, ref GameGlobals.SASData.Projection);
-											tmpMessageAlert.MessageShowTime = 100;
+											tmpMessageAlert.MessageShowTime = GameGlobals.MessageShowTime;
 											tmpMessageAlert.MessageText = GameGlobals.randomPilotTaunts[GameGlobals.randomGen.Next(GameGlobals.randomPilotTaunts.Length)];
 											tmpMessageAlert.SecondsShown = 0;
 											GameGlobals.lstMessageAlerts.Add(tmpMessageAlert);
@@ -470,10 +470,10 @@ namespace Old_Space
 											tmpMessageAlert = new MessageAlert();
 											tmpMessageAlert.MessageColor = new Color(GameGlobals.spicehunters[playertargetindex].playerFactionColor.R,
 																					  GameGlobals.spicehunters[playertargetindex].playerFactionColor.G,
-																					  GameGlobals.spicehunters[playertargetindex].playerFactionColor.B, (byte)200);
+																					  GameGlobals.spicehunters[playertargetindex].playerFactionColor.B, (byte)GameGlobals.MessageColorAlphaStart);
 											posTmp = GameGlobals.spicehunters[playertargetindex].ship.Position;
 											tmpMessageAlert.MessageLocation = GameGlobals.Get2DPositionFrom3DPosition(ref posTmp, ref GameGlobals.SASData.View, ref GameGlobals.SASData.Projection);
-											tmpMessageAlert.MessageShowTime = 100;
+											tmpMessageAlert.MessageShowTime = GameGlobals.MessageShowTime;
 											tmpMessageAlert.MessageText = GameGlobals.randomSpiceHunterTaunts[GameGlobals.randomGen.Next(GameGlobals.randomSpiceHunterTaunts.Length)];
 											tmpMessageAlert.SecondsShown = 0;
 											GameGlobals.lstMessageAlerts.Add(tmpMessageAlert);
@@ -610,10 +610,10 @@ namespace Old_Space
                                     tmpMessageAlert = new MessageAlert();
                                     tmpMessageAlert.MessageColor = new Color(GameGlobals.players[playerindex].playerFactionColor.R,
                                                                               GameGlobals.players[playerindex].playerFactionColor.G,
-                                                                              GameGlobals.players[playerindex].playerFactionColor.B, (byte)200);
+                                                                              GameGlobals.players[playerindex].playerFactionColor.B, (byte)GameGlobals.MessageColorAlphaStart);
                                     posTmp = GameGlobals.players[playerindex].ship.Position;
                                     tmpMessageAlert.MessageLocation = GameGlobals.Get2DPositionFrom3DPosition(ref posTmp, ref GameGlobals.SASData.View, ref GameGlobals.SASData.Projection);
-                                    tmpMessageAlert.MessageShowTime = 100;
+                                    tmpMessageAlert.MessageShowTime = GameGlobals.MessageShowTime;
                                     tmpMessageAlert.MessageText = strXPMessage;
                                     tmpMessageAlert.SecondsShown = 0;
                                     GameGlobals.lstMessageAlerts.Add(tmpMessageAlert);
@@ -783,10 +783,10 @@ namespace Old_Space
 									tmpMessageAlert = new MessageAlert();
 									tmpMessageAlert.MessageColor = new Color(GameGlobals.players[playertargetindex].playerFactionColor.R,
 																			  GameGlobals.players[playertargetindex].playerFactionColor.G,
-																			  GameGlobals.players[playertargetindex].playerFactionColor.B, (byte)200);
+																			  GameGlobals.players[playertargetindex].playerFactionColor.B, (byte)GameGlobals.MessageColorAlphaStart);
 									posTmp = GameGlobals.players[playertargetindex].ship.Position;
 									tmpMessageAlert.MessageLocation = GameGlobals.Get2DPositionFrom3DPosition(ref posTmp, ref GameGlobals.SASData.View, ref GameGlobals.SASData.Projection);
-									tmpMessageAlert.MessageShowTime = 100;
+									tmpMessageAlert.MessageShowTime = GameGlobals.MessageShowTime;
 									tmpMessageAlert.MessageText = strXPMessage;
 									tmpMessageAlert.SecondsShown = 0;
 									GameGlobals.lstMessageAlerts.Add(tmpMessageAlert);
