@@ -45,14 +45,14 @@ namespace Old_Space
 
             viewMatrix = Matrix.CreateLookAt(cameraPosition, Vector3.Zero, Vector3.Up);
 
-            XSISASPointLight redLight = new XSISASPointLight();
-            redLight.Color = GameGlobals.colorLightDefault;
-            redLight.Position = new Vector4(768f, -432, 500, 1);
-            redLight.Range = 10000;
+            XSISASPointLight pointLight = new XSISASPointLight();
+            pointLight.Color = GameGlobals.colorLightDefault;
+            pointLight.Position = new Vector4(768f, -432, 500, 1);
+            pointLight.Range = 10000;
 
             // Set the global SAS data, which is passed around
             GameGlobals.SASData = new XSISASContainer();
-            GameGlobals.SASData.PointLights.Add(redLight);
+            GameGlobals.SASData.PointLights.Add(pointLight);
 
             Font = content.Load<SpriteFont>("DefaultFont");
             GameGlobals.gameFont = Font;
@@ -429,27 +429,27 @@ namespace Old_Space
 
 
             GameGlobals.spicehunters = new List<Player>();
-            for (int juan = 0; juan < 7; juan++)
+            for (int i = 0; i < 7; i++)
             {
                 Player ph = new Player();
-                ph.Name = GameGlobals.npcSpiceHunterNames[juan];
-                ph.Resistance = juan + 1;
-                ph.Technique = juan + 1;
-                ph.Attack = juan + 1;
-                ph.Maneuverability = juan + 1;
+                ph.Name = GameGlobals.npcSpiceHunterNames[i];
+                ph.Resistance = i + 1;
+                ph.Technique = i + 1;
+                ph.Attack = i + 1;
+                ph.Maneuverability = i + 1;
                 ph.playerFaction = GameEnums.FactionType.SpiceHunter;
 
-                ph.ship = new Ship(Vector3.Zero, "", GameGlobals.npcSpiceHunterNames[juan], particles);
+                ph.ship = new Ship(Vector3.Zero, "", GameGlobals.npcSpiceHunterNames[i], particles);
                 ph.ship.shotColor = GameGlobals.colorSpiceHunter.ToVector3();
-                ph.ship.playerindex = juan;
+                ph.ship.playerindex = i;
                 ph.ship.soundLaser = GameGlobals.soundLasers[8];
                 ph.ship.Speed = GameGlobals.speedSpiceHunters;
                 ph.ship.shipWeaponFire = mdlLargeLaser.CrosswalkModel;
-                ph.ship.shotDamage = GameGlobals.ShotDamageSpiceHunter + GameGlobals.ShotDamageSpiceHunter * (juan / 6.0f);
-                ph.ship.HullMax = 20 * juan + 10;
-                ph.ship.ShieldsMax = 20 * juan + 10;
+                ph.ship.shotDamage = GameGlobals.ShotDamageSpiceHunter + GameGlobals.ShotDamageSpiceHunter * (i / 6.0f);
+                ph.ship.HullMax = 20 * i + 10;
+                ph.ship.ShieldsMax = 20 * i + 10;
                 ph.ship.modelAsset = ship.modelAsset;
-                ph.ship.RefireDelay = GameGlobals.ShotRefireDelaySpiceHunter + (0.01f * juan);
+                ph.ship.RefireDelay = GameGlobals.ShotRefireDelaySpiceHunter + (0.01f * i);
                 ph.ship.Position = GameGlobals.posSpiceHunterStart;
                 ph.ship.IsDestroyed = true;
                 ph.ship.IsHunter = true;

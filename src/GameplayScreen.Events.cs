@@ -313,7 +313,7 @@ namespace Old_Space
             Guide.ShowSignIn(1, false);
         }
 
-        void tmpScreen_Accepted(object sender, EventArgs e)
+        void scrHighscore_Accepted(object sender, EventArgs e)
         {
             GameGlobals.currentGameState = GameEnums.GameState.EndGameAnimation;
         }
@@ -400,7 +400,7 @@ namespace Old_Space
                             SaveHighscores();
                         }
                         HighscoreScreen scrEasyHighscore = new HighscoreScreen(tmpIndex);
-                        scrEasyHighscore.Accepted += new EventHandler<EventArgs>(tmpScreen_Accepted);
+                        scrEasyHighscore.Accepted += new EventHandler<EventArgs>(scrHighscore_Accepted);
                         ScreenManager.AddScreen(scrEasyHighscore);
                     }
                     else
@@ -434,7 +434,7 @@ namespace Old_Space
                             SaveHighscores();
                         }
                         HighscoreScreen scrHighscore = new HighscoreScreen(tmpIndex);
-                        scrHighscore.Accepted += new EventHandler<EventArgs>(tmpScreen_Accepted);
+                        scrHighscore.Accepted += new EventHandler<EventArgs>(scrHighscore_Accepted);
                         ScreenManager.AddScreen(scrHighscore);
                     }
                     else
@@ -468,7 +468,7 @@ namespace Old_Space
                             SaveHighscores();
                         }
                         HighscoreScreen scrHardHighscore = new HighscoreScreen(tmpIndex);
-                        scrHardHighscore.Accepted += new EventHandler<EventArgs>(tmpScreen_Accepted);
+                        scrHardHighscore.Accepted += new EventHandler<EventArgs>(scrHighscore_Accepted);
                         ScreenManager.AddScreen(scrHardHighscore);
                     }
                     else

@@ -186,16 +186,16 @@ namespace Old_Space
                         break;
                 }
 
-                DialogueScreen htscreen = new DialogueScreen(
+                DialogueScreen scrTutorial = new DialogueScreen(
                     npcName,
                     GameGlobals.players[0].playerFactionColor,
                     texLeader,
                     GameGlobals.TutorialText[GameGlobals.TutorialIndex],
                     "OK","I don't need anymore Help");
-                htscreen.Accepted += scrTutorial_Accepted;
-                htscreen.Cancelled += scrTutorial_Cancelled;
+                scrTutorial.Accepted += scrTutorial_Accepted;
+                scrTutorial.Cancelled += scrTutorial_Cancelled;
                 GameGlobals.TutorialIndex++;
-                ScreenManager.AddScreen(htscreen);
+                ScreenManager.AddScreen(scrTutorial);
             }
             else
             {

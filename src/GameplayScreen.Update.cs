@@ -596,11 +596,11 @@ namespace Old_Space
                         // check for collision with spice and remove the collided with spice
                         if (!GameGlobals.players[ii].ship.IsDestroyed)
                         {
-                            lstTempOldSpice = GameGlobals.lstOldSpice.FindAll(u => (u.Name != GameGlobals.players[ii].playerFaction && Vector3.Distance(u.pos3D, GameGlobals.players[ii].ship.Position) < 20));
+                            lstTempOldSpice = GameGlobals.lstOldSpice.FindAll(u => (u.factionType != GameGlobals.players[ii].playerFaction && Vector3.Distance(u.pos3D, GameGlobals.players[ii].ship.Position) < 20));
 
                             for (j = 0; j < lstTempOldSpice.Count; j++)
                             {
-                                tmpOldSpiceIndex = GameGlobals.lstOldSpice.FindIndex(u => (u.Name != GameGlobals.players[ii].playerFaction && (u.pos3D == lstTempOldSpice[j].pos3D)));
+                                tmpOldSpiceIndex = GameGlobals.lstOldSpice.FindIndex(u => (u.factionType != GameGlobals.players[ii].playerFaction && (u.pos3D == lstTempOldSpice[j].pos3D)));
 
                                 if (tmpOldSpiceIndex != -1 && !GameGlobals.players[ii].ship.IsDestroyed)
                                 {
@@ -964,14 +964,14 @@ namespace Old_Space
                                 texLeader = GameGlobals.texMatterhornLeader;
                                 break;
                         }
-                        DialogueScreen scrTutorial = new DialogueScreen(npcName, GameGlobals.players[0].playerFactionColor, 
+                        DialogueScreen scrSpiceHunters = new DialogueScreen(npcName, GameGlobals.players[0].playerFactionColor, 
                                                                             texLeader, GameGlobals.randomSpiceHunterMessage[GameGlobals.randomGen.Next(GameGlobals.randomSpiceHunterMessage.Length)], 
                                                                             "OK", "");
 
-                        scrTutorial.Accepted += new EventHandler<EventArgs>(scrTutorial_Accepted);
-                        scrTutorial.Cancelled += new EventHandler<EventArgs>(scrTutorial_Accepted);
+                        scrSpiceHunters.Accepted += new EventHandler<EventArgs>(scrTutorial_Accepted);
+                        scrSpiceHunters.Cancelled += new EventHandler<EventArgs>(scrTutorial_Accepted);
 
-                        ScreenManager.AddScreen(scrTutorial);
+                        ScreenManager.AddScreen(scrSpiceHunters);
                     }
 
                     // update player shots

@@ -59,7 +59,7 @@ namespace Old_Space
 
         Vector2 posHighscoreText;
         Vector2 posHighscorListNameStart;
-        Vector2 posHighscoreListRankStart;
+        Vector2 posHighscoreListXPStart;
         Vector2 posHighscoreListScoreStart;
         Vector2 posLB;
         Vector2 posRB;
@@ -176,7 +176,7 @@ namespace Old_Space
             // Three columns share one starting row 110 pixels down: names at x+25, the column Draw
             // fills with XP at x+230, and the time at x+370.
             posHighscorListNameStart = new Vector2(posBackground.X + 25, posBackground.Y + 110);
-            posHighscoreListRankStart = new Vector2(posBackground.X + 230, posHighscorListNameStart.Y);
+            posHighscoreListXPStart = new Vector2(posBackground.X + 230, posHighscorListNameStart.Y);
             posHighscoreListScoreStart = new Vector2(posBackground.X + 370, posHighscorListNameStart.Y);
 
             // The shoulder icons sit 10 pixels above the title line, 15 pixels in from each side;
@@ -218,7 +218,7 @@ namespace Old_Space
                         if (File.Exists(filename)) /* Load and Re-Save */
                         {
                             /* Open the file */
-                            using (FileStream fileStreamTwo = File.Open(filename, FileMode.OpenOrCreate, FileAccess.Read))
+                            using (FileStream fileStream = File.Open(filename, FileMode.OpenOrCreate, FileAccess.Read))
                             {
                                 /* Create the serializer and deserialize the game data from the file */
                                 XmlSerializer serializer = new XmlSerializer(typeof(Highscores));
@@ -226,7 +226,7 @@ namespace Old_Space
                                 /* Deserialize the data */
                                 Highscores data = new Highscores();
 
-                                data = (Highscores)serializer.Deserialize(fileStreamTwo);
+                                data = (Highscores)serializer.Deserialize(fileStream);
 
                                 if (data.easyhighscores != null && data.easyhighscores.Count > 0)
                                 {
@@ -381,7 +381,7 @@ namespace Old_Space
             // Restart the column cursors at the first row each frame; the loop below moves them
             // down.
             posTempV2 = posHighscorListNameStart;
-            posTempV2b = posHighscoreListRankStart;
+            posTempV2b = posHighscoreListXPStart;
             posTempV2c = posHighscoreListScoreStart;
 
             switch (selectedTabIndex)

@@ -20,13 +20,13 @@ namespace Old_Space
         internal Vector3 pos3D;
         Vector2 tmpV2;
         float rotation;
-        internal GameEnums.FactionType Name;
+        internal GameEnums.FactionType factionType;
         
         
-        public OldSpice(string textureName, GameEnums.FactionType name, Vector3 origin)
+        public OldSpice(string textureName, GameEnums.FactionType factionType, Vector3 origin)
         {
             this.texturename = textureName;
-            this.Name = name;
+            this.factionType = factionType;
             this.pos3D = origin;
             // The NextDouble result is used as radians by SpriteBatch.Draw, so the tilt is a
             // random angle below one radian that stays fixed for the sprite's lifetime.

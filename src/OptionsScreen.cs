@@ -257,11 +257,11 @@ namespace Old_Space
             // A 40x40 B button near the lower-right corner, its left edge 46 pixels in from the
             // right side and its top 44 above the bottom, with "Back" right-aligned 2 pixels to
             // its left.
-            Rectangle rectA = new Rectangle(backgroundRect.X + backgroundRect.Width - hPad - 14, backgroundRect.Y + backgroundRect.Height - 44, 40, 40);
-            Vector2 AText = new Vector2(rectA.X - 2 - ScreenManager.Font.MeasureString("Back").X, rectA.Y);
+            Rectangle rectBButton = new Rectangle(backgroundRect.X + backgroundRect.Width - hPad - 14, backgroundRect.Y + backgroundRect.Height - 44, 40, 40);
+            Vector2 posBText = new Vector2(rectBButton.X - 2 - ScreenManager.Font.MeasureString("Back").X, rectBButton.Y);
 
-            spriteBatch.Draw(GameGlobals.texButtonB, rectA, FrameColor);
-            spriteBatch.DrawString(ScreenManager.Font, "Back", AText, FrameColor);
+            spriteBatch.Draw(GameGlobals.texButtonB, rectBButton, FrameColor);
+            spriteBatch.DrawString(ScreenManager.Font, "Back", posBText, FrameColor);
 
             spriteBatch.End();
         }

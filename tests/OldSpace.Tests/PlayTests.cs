@@ -266,7 +266,7 @@ namespace OldSpace.Tests
             game.Press(gameplay, Keys.Space);
 
             game.FramesUntil(() => !GameGlobals.lstAsteroids.Contains(rock), 3000);
-            List<OldSpice> spice = GameGlobals.lstOldSpice.FindAll(s => s.Name == rock.factionType && (s.pos3D - rock.Position).Length() < 45);
+            List<OldSpice> spice = GameGlobals.lstOldSpice.FindAll(s => s.factionType == rock.factionType && (s.pos3D - rock.Position).Length() < 45);
             Assert.InRange(spice.Count, 1, rock.SpiceCount);
             Assert.True(Me.XP > xp);
             game.Press(gameplay, Keys.Space);
