@@ -97,7 +97,7 @@ namespace Old_Space
                 if (!shots[i].Update(gameTime))
                 {
                     //Explosion effect
-                    boom = new Vector3(shots[i].Position.X, shots[i].Position.Y, shots[i].Position.Z);
+                    boom = shots[i].Position;
                     if (shots[i].ShowExplosion == true)
                     {
                         Vector3 vp = shots[i].Position - GameGlobals.players[0].ship.Position;
